@@ -1,0 +1,31 @@
+using GameFramework.Event;
+using Runner;
+
+namespace Game
+{
+    public static partial class Logic
+    {
+        /// <summary>
+        /// 管理金币
+        /// </summary>
+        public static class GameCoin
+        {
+            public static void UpdateCoin(int coin)
+            {
+                // Coins are saved before the event fires, so listeners reading Coin get the new
+                // value.
+                GameSaveData.Instance.SaveCoin(coin);
+
+                GameEventArgs args = new GameStarChangeEventArgs();
+                GameEntry.Event.Fire(null, args);
+            }
+
+            public static int Coin
+            {
+                // Read from save data on every access; nothing is cached here.
+                get { return GameSaveData.Instance.GetCoin(); }
+            }
+
+        }
+    }
+}

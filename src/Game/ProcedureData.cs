@@ -1,0 +1,43 @@
+using GameFramework.Event;
+using GameFramework.Fsm;
+using GameFramework.Procedure;
+using UnityGameFramework.Runtime;
+
+namespace Game
+{
+    public class ProcedureData : ProcedureBase
+    {
+        public ProcedureData()
+        {
+        }
+
+        /// <summary>
+        /// Save data must be initialised before language and sound, since both read settings from
+        /// it.
+        /// </summary>
+        protected override void OnEnter(IFsm<IProcedureManager> procedureOwner)
+        {
+            base.OnEnter(procedureOwner);
+            Runner.GameSaveData.Instance.Init();
+            InitLanguage();
+            InitSoundSettings();
+            ChangeState(procedureOwner, typeof(ProcedurePreload));
+        }
+
+        private void InitLanguage()
+        {
+            // The saved language index is used directly on languageStr. An index outside that
+            // array throws here.
+            int setNum = Logic.Setting.Lanugage;
+            I2.Loc.LocalizationManager.CurrentLanguage = SettingConst.languageStr[setNum];
+        }
+
+        private void InitSoundSettings()
+        {
+            // Battle and UI sounds share the sound switch. Music has its own switch.
+            GameEntry.Sound.Mute("Battle", Logic.Setting.IsSound);
+            GameEntry.Sound.Mute("UISound", Logic.Setting.IsSound);
+            GameEntry.Sound.Mute("Music", Logic.Setting.IsMusic);
+        }
+    }
+}
