@@ -4,7 +4,7 @@ using Entitas.Unity;
 using DG.Tweening;
 
 /// <summary>
-/// A bullet whose DOTween animation runs for the bullet's offsetTime.
+/// A bullet whose DOTween animation runs for the bullet's span time (BulletSpan).
 /// </summary>
 public class BulletView : ObstacleView
 {
@@ -23,7 +23,7 @@ public class BulletView : ObstacleView
         BulletEntity.AddGameDestroyedListener(this);
 
         // The duration must be set before DORestart, which starts the tween with it.
-        animation.duration = BulletEntity.bulletObstacle.offsetTime;
+        animation.duration = BulletEntity.bulletObstacle.BulletSpan;
         animation.DORestart();
     }
 }
