@@ -51,12 +51,12 @@ namespace Game
 
         /// <summary>
         /// Registers the context both as a preload tag, removed when its open succeeds, and in
-        /// _uiFormLogicDict. It returns early only when both entries already exist.
+        /// _uiFormLogicDict. A form already registered there is loaded, so it gets no tag.
         /// </summary>
         public void AddPreloadTag(UIContext context)
         {
             string uiName = Utility.Asset.GetUIFormAsset(context.Name);
-            if (_preloadTag.ContainsKey(context.Name) && _uiFormLogicDict.ContainsKey(uiName))
+            if (_uiFormLogicDict.ContainsKey(uiName))
             {
                 return;
             }
