@@ -42,9 +42,9 @@ namespace Runner
             {
                 Data_Level data_level = new Data_Level();
                 SyncDataObject syncDataObject = new SyncDataObject();
-                syncDataObject.SetValue((int)Data_Level.EData_Level_Type.Lv, 0);
+                syncDataObject.SetValue((int)SyncData_Level.keys.MaxLevel, 0);
                 SyncDataObject value = new SyncDataObject();
-                syncDataObject.SetValue((int)Data_Level.EData_Level_Type.LvDict, value);
+                syncDataObject.SetValue((int)SyncData_Level.keys.LevelInfo, value);
                 data_level.Import(syncDataObject);
 
                 _dataFactory.SaveLevel(data_level);
@@ -56,20 +56,19 @@ namespace Runner
             {
                 Data_Coin data_coin = new Data_Coin();
                 SyncDataObject syncDataObject2 = new SyncDataObject();
-                syncDataObject2.SetValue((int)Data_Coin.EData_Coin_Type.Coin, 0);
+                syncDataObject2.SetValue((int)SyncData_Coin.keys.Coin, 0);
                 data_coin.Import(syncDataObject2);
 
                 _dataFactory.SaveCoin(data_coin);
             }
 
-            // New installs default to vibrate and sound on and music off.
+            // New installs default to sound on and music off.
             if (GetSetting() == null)
             {
                 Data_Setting data_setting = new Data_Setting();
                 SyncDataObject syncDataObject3 = new SyncDataObject();
-                syncDataObject3.SetValue((int)Data_Setting.EData_Setting_Type.Vibrate, 1);
-                syncDataObject3.SetValue((int)Data_Setting.EData_Setting_Type.Sound, 1);
-                syncDataObject3.SetValue((int)Data_Setting.EData_Setting_Type.Music, 0);
+                syncDataObject3.SetValue((int)SyncData_Setting.keys.Sound, 1);
+                syncDataObject3.SetValue((int)SyncData_Setting.keys.Music, 0);
                 data_setting.Import(syncDataObject3);
                 _dataFactory.SaveSetting(data_setting);
             }
@@ -79,8 +78,8 @@ namespace Runner
             {
                 Data_Skin data_Skin = new Data_Skin();
                 SyncDataObject syncDataObject4 = new SyncDataObject();
-                syncDataObject4.SetValue((int)Data_Skin.EData_Skin_Type.SkinId, "1");
-                syncDataObject4.SetValue((int)Data_Skin.EData_Skin_Type.BuyState, 1);
+                syncDataObject4.SetValue((int)SyncData_Skin.keys.Skins, "1");
+                syncDataObject4.SetValue((int)SyncData_Skin.keys.Used, 1);
                 data_Skin.Import(syncDataObject4);
                 _dataFactory.SaveSkin(data_Skin);
             }
@@ -89,8 +88,8 @@ namespace Runner
             {
                 Data_SdkEvent data_sdk = new Data_SdkEvent();
                 SyncDataObject syncDataObject5 = new SyncDataObject();
-                syncDataObject5.SetValue((int)Data_SdkEvent.EData_Skin_Type.Coin, 0);
-                syncDataObject5.SetValue((int)Data_SdkEvent.EData_Skin_Type.BattleId, 0);
+                syncDataObject5.SetValue((int)SyncData_SdkEvent.keys.Coin, 0);
+                syncDataObject5.SetValue((int)SyncData_SdkEvent.keys.MaxBattleLevel, 0);
                 data_sdk.Import(syncDataObject5);
                 _dataFactory.SaveSdkDataEvent(data_sdk);
             }
