@@ -1,0 +1,8 @@
+namespace Runner
+{
+    public enum LevelType
+    {
+        Normal,
+        Loop,
+    }
+}
