@@ -1,0 +1,27 @@
+// Stand-in for Entitas.CodeGeneration.Attributes: the markers the components carry for the generator.
+using System;
+
+namespace Entitas.CodeGeneration.Attributes
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = true)]
+    public class ContextAttribute : Attribute
+    {
+        public readonly string contextName;
+        public ContextAttribute(string contextName) { this.contextName = contextName; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class UniqueAttribute : Attribute { }
+
+    public enum EventTarget { Any, Self }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class EventAttribute : Attribute
+    {
+        public readonly EventTarget eventTarget;
+        public EventAttribute(EventTarget eventTarget) { this.eventTarget = eventTarget; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public class PrimaryEntityIndexAttribute : Attribute { }
+}
