@@ -1,0 +1,294 @@
+// Stand-in for Unity's player loop (stand-in only API): frames, life-cycle messages, coroutines, end-of-frame destruction.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class PlayerLoop
+    {
+        public const float FrameTime = 1f / 60;
+        internal static readonly List<Component> live = new List<Component>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<Object> destroyQueue = new List<Object>();
+
+        /// <summary>Runs after time advances, before Start/Update (physics triggers).</summary>
+        public static event Action EarlyUpdate;
+        /// <summary>Runs after coroutines, before end-of-frame destruction (tweens, animator timers).</summary>
+        public static event Action LateUpdate;
+
+        public static void RunFrame()
+        {
+            Time.Advance();
+            Input.NextFrame();
+            EarlyUpdate?.Invoke();
+            foreach (var c in live.ToArray())
+                if (!c.started && c.enabledState && !c.destroyed)
+                {
+                    c.started = true;
+                    if (Messages.Send(c, "Start") is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine);
+                }
+            foreach (var c in live.ToArray())
+                if (c.started && c.enabledState && !c.destroyed) Messages.Send(c, "Update");
+            foreach (var co in coroutines.ToArray())
+                if (!co.done && co.lastFrame != Time.frameCount && co.Ready)
+                {
+                    co.lastFrame = Time.frameCount;
+                    co.Step();
+                }
+            coroutines.RemoveAll(co => co.done);
+            LateUpdate?.Invoke();
+            while (destroyQueue.Count > 0)
+            {
+                var batch = destroyQueue.ToArray();
+                destroyQueue.Clear();
+                foreach (var o in batch) DestroyNow(o);
+            }
+            live.RemoveAll(c => c.destroyed);
+        }
+
+        public static void RunSeconds(float seconds)
+        {
+            for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) RunFrame();
+        }
+
+        /// <summary>OnApplicationPause(true), then OnApplicationQuit, to every live behaviour.</summary>
+        public static void Quit()
+        {
+            var all = live.Where(c => c.awoken && !c.destroyed).ToArray();
+            foreach (var c in all) Messages.Send(c, "OnApplicationPause", true);
+            foreach (var c in all) Messages.Send(c, "OnApplicationQuit");
+        }
+
+        /// <summary>Puts a freshly cloned tree into the scene: Awake and OnEnable where active.</summary>
+        internal static void GoLive(GameObject root)
+        {
+            var comps = root.GetComponentsInChildren<Component>(true);
+            foreach (var c in comps) c.gameObject.inScene = true;
+            live.AddRange(comps);
+            Refresh(root);
+        }
+
+        internal static void Register(Component c)
+        {
+            live.Add(c);
+            Sync(c);
+        }
+
+        /// <summary>Brings the component's Awake/OnEnable/OnDisable state in line with its object and flag.</summary>
+        internal static void Sync(Component c)
+        {
+            if (c.destroyed || !c.go.inScene) return;
+            bool active = c.go.activeInHierarchy;
+            if (active && !c.awoken)
+            {
+                c.awoken = true;
+                Messages.Send(c, "Awake");
+                if (c.destroyed) return;
+            }
+            active = c.go.activeInHierarchy;
+            bool enabled = active && c.awoken && c.IsEnabled;
+            if (enabled == c.enabledState) return;
+            c.enabledState = enabled;
+            if (!active) StopCoroutines(c);
+            Messages.Send(c, enabled ? "OnEnable" : "OnDisable");
+        }
+
+        internal static void Refresh(GameObject go)
+        {
+            foreach (var c in go.components.ToArray()) Sync(c);
+            foreach (var child in go.transform.children.ToArray()) Refresh(child.gameObject);
+        }
+
+        internal static void QueueDestroy(Object o)
+        {
+            if (o.destroyQueued) return;
+            o.destroyQueued = true;
+            destroyQueue.Add(o);
+        }
+
+        static void DestroyNow(Object o)
+        {
+            if (o.destroyed) return;
+            if (o is GameObject go)
+            {
+                var comps = go.GetComponentsInChildren<Component>(true);
+                foreach (var c in comps)
+                    if (c.enabledState)
+                    {
+                        c.enabledState = false;
+                        StopCoroutines(c);
+                        Messages.Send(c, "OnDisable");
+                    }
+                foreach (var c in comps)
+                    if (c.awoken) Messages.Send(c, "OnDestroy");
+                foreach (var c in comps)
+                {
+                    c.destroyed = true;
+                    c.gameObject.destroyed = true;
+                }
+                go.transform.SetParent(null, false);
+            }
+            else if (o is Component c && !(o is Transform))
+            {
+                if (c.enabledState)
+                {
+                    c.enabledState = false;
+                    Messages.Send(c, "OnDisable");
+                }
+                StopCoroutines(c);
+                if (c.awoken) Messages.Send(c, "OnDestroy");
+                c.gameObject.components.Remove(c);
+                c.destroyed = true;
+            }
+            else if (!(o is Component)) o.destroyed = true;
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine(owner, routine) { lastFrame = Time.frameCount };
+            coroutines.Add(co);
+            co.Step();
+            return co;
+        }
+
+        internal static void StopCoroutines(Component owner)
+        {
+            foreach (var co in coroutines)
+                if (co.owner == (object)owner) co.done = true;
+        }
+    }
+
+    /// <summary>Finds message methods by name up the class hierarchy, private ones included.</summary>
+    internal static class Messages
+    {
+        static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
+
+        internal static MethodInfo Find(Type type, string name)
+        {
+            if (cache.TryGetValue((type, name), out var found)) return found;
+            for (var t = type; t != null && found == null; t = t.BaseType)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethod);
+            return cache[(type, name)] = found;
+        }
+
+        internal static object Send(object target, string name, object arg = null)
+        {
+            var m = Find(target.GetType(), name);
+            if (m == null) return null;
+            try
+            {
+                return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+                return null;
+            }
+        }
+    }
+
+    public static class Time
+    {
+        static double scaled, real;
+
+        public static float timeScale { get; set; } = 1;
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time => (float)scaled;
+        public static float unscaledTime => (float)real;
+        public static float realtimeSinceStartup => (float)real;
+        public static int frameCount { get; private set; }
+        internal static double scaledD => scaled;
+        internal static double realD => real;
+
+        internal static void Advance()
+        {
+            frameCount++;
+            unscaledDeltaTime = PlayerLoop.FrameTime;
+            deltaTime = PlayerLoop.FrameTime * timeScale;
+            scaled += deltaTime;
+            real += unscaledDeltaTime;
+        }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal bool done;
+        internal int lastFrame;
+        double scaledUntil = -1, realUntil = -1;
+        Coroutine waitFor;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            stack.Push(routine);
+        }
+
+        internal void Stop() => done = true;
+
+        internal bool Ready =>
+            (waitFor == null || waitFor.done) && Time.scaledD >= scaledUntil - 1e-6 && Time.realD >= realUntil - 1e-6;
+
+        internal void Step()
+        {
+            waitFor = null;
+            scaledUntil = realUntil = -1;
+            while (!done)
+            {
+                var top = stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    done = true;
+                    return;
+                }
+                if (!moved)
+                {
+                    stack.Pop();
+                    if (stack.Count == 0) done = true;
+                    continue;
+                }
+                switch (top.Current)
+                {
+                    case WaitForSeconds w: scaledUntil = Time.scaledD + w.seconds; return;
+                    case WaitForSecondsRealtime w: realUntil = Time.realD + w.seconds; return;
+                    case Coroutine c: waitFor = c; return;
+                    case IEnumerator e: stack.Push(e); continue;
+                    default: return;
+                }
+            }
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForSecondsRealtime
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float time) { seconds = time; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+}
