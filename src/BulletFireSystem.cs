@@ -66,7 +66,7 @@ public class BulletFireSystem : IInitializeSystem, IExecuteSystem
             _timers[entity] = time >= span ? 0f : time;
             if (time < span)
                 continue;
-            Fire(entity, balls[0].levelType, distance, speed, bullet.Time, Mathf.Max(1, (int)number), span);
+            Fire(entity, balls[0].levelType, distance, speed, bullet.Time, System.Math.Max(1, (int)number), span);
             if (entity.hasBulletFire)
                 entity.ReplaceBulletFire(true);
         }

@@ -47,7 +47,7 @@ public class LevelBuildSystem : IInitializeSystem
         }
 
         Vector3[] path = levelData.PathData.Pos;
-        int skin = Mathf.Clamp(Game.Logic.Skin.CurrentSkin, 1, BallPrefabs.Length);
+        int skin = System.Math.Clamp(Game.Logic.Skin.CurrentSkin, 1, BallPrefabs.Length);
         // The relive point is the path's middle waypoint; passing it also lets the chaser out.
         CreateBall.AddBall(BallPrefabs[skin - 1], path, WayLength(path), level, levelType, drLevel.winStars,
             Param("ReliveDuration"), path.Length / 2, Param("TriggerSkillValue"), 0, Param("AddSkillValue"),
