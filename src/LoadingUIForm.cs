@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using Runner;
 using UnityEngine;
 using BattleFramework;
-using BattleFramework.GameBattleResource;
+using static BattleFramework.GameBattleResource;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using Game;
 using GameFramework.Event;
 using UnityEngine;
-using Game.Logic;
 using UnityEngine.UI;
 
 

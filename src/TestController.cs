@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UniRx;
 using BattleFramework;
-using BattleFramework.GameBattleResource;
+using static BattleFramework.GameBattleResource;
 using UI.MVCFramework;
 
 /// <summary>

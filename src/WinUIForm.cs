@@ -2,12 +2,12 @@ using Game;
 using GameFramework.Event;
 using System;
 using UnityEngine;
-using Game.Logic;
 using UnityEngine.UI;
 using DG.Tweening;
 using Runner;
 using UnityGameFramework.Runtime;
 using Log = UnityGameFramework.Runtime.Log;
+using GameEntry = Game.GameEntry;
 
 public class WinUIForm : UGuiFormLogic
 {
@@ -30,7 +30,7 @@ public class WinUIForm : UGuiFormLogic
 
 
 
-        DRSkin drSkin = GameEntry.DataTable.GetDataTable<DRSkin>().GetDataRow((int)Skin.CurrentSkin);
+        DRSkin drSkin = GameEntry.DataTable.GetDataTable<DRSkin>().GetDataRow((int)Logic.Skin.CurrentSkin);
 
 
         // The "show" trigger starts the win animation on winAnimator.

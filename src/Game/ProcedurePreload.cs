@@ -6,7 +6,6 @@ using GameFramework.Procedure;
 using GameFramework.Resource;
 using UnityEngine;
 using Runner;
-using Logic;
 using UnityGameFramework.Runtime;
 
 namespace Game

@@ -65,7 +65,7 @@ namespace Game
         }
 
         /// <summary>
-        /// UI_Main contexts load into "ui" and UI_Message into "pop"; other formats are not
+        /// UI_Form contexts load into "ui" and UI_Message into "pop"; other formats are not
         /// requested. With no tags the completion event fires at once.
         /// </summary>
         public void StartPreloadUI()
@@ -75,7 +75,7 @@ namespace Game
                 foreach (var item in _preloadTag)
                 {
                     UIContext context = item.Value;
-                    if (context.Format == UIContext.UIFormat.UI_Main)
+                    if (context.Format == UIContext.UIFormat.UI_Form)
                     {
                         PreLoadUIForm(context);
                     }
@@ -148,7 +148,7 @@ namespace Game
         private void TemporaryUIClose(UIContext context)
         {
             UIForm form = GameEntry.UI.GetUIForm(context.SerialID);
-            form.Logic.ChangeToHideLayer();
+            ((UGuiFormLogic)form.Logic).ChangeToHideLayer();
         }
 
         /// <summary>
@@ -156,12 +156,12 @@ namespace Game
         /// </summary>
         private int ShowUI(string uiAssetName, object userData)
         {
-            // Indexes by asset name, so callers check IsPreload first. Only UI_Main contexts
+            // Indexes by asset name, so callers check IsPreload first. Only UI_Form contexts
             // change the page stack; the old top is queued and hidden by CloseUI before the new
             // page shows.
             UIContext context = _uiFormLogicDict[uiAssetName];
             UIForm uiForm = GameEntry.UI.GetUIForm(context.SerialID);
-            if (context.Format == UIContext.UIFormat.UI_Main)
+            if (context.Format == UIContext.UIFormat.UI_Form)
             {
                 if (_contextStack.Count > 0)
                 {
@@ -171,7 +171,7 @@ namespace Game
                 _contextStack.Push(context);
             }
             CloseUI();
-            uiForm.Logic.OnShowUI(userData);
+            ((UGuiFormLogic)uiForm.Logic).OnShowUI(userData);
             return context.SerialID;
         }
 
@@ -319,7 +319,7 @@ namespace Game
             else
             {
                 UIForm form = GameEntry.UI.GetUIForm(uiAssetName);
-                form.Logic.OnShowUI(state);
+                ((UGuiFormLogic)form.Logic).OnShowUI(state);
             }
         }
 
@@ -330,7 +330,7 @@ namespace Game
             if (isHave == true)
             {
                 UIForm form = GameEntry.UI.GetUIForm(uiAssetName);
-                form.Logic.ChangeToHideLayer();
+                ((UGuiFormLogic)form.Logic).ChangeToHideLayer();
             }
         }
 
@@ -405,7 +405,7 @@ namespace Game
             // OnShowUI.
             if (data.model != global::BehaviorModel.PreloadModel)
             {
-                args.UIForm.Logic.OnShowUI(data);
+                ((UGuiFormLogic)args.UIForm.Logic).OnShowUI(data);
             }
         }
 

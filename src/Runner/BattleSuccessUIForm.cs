@@ -2,7 +2,6 @@ using Game;
 using GameFramework.Event;
 using System;
 using UnityEngine;
-using Game.Logic;
 using UnityEngine.UI;
 
 

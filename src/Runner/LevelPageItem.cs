@@ -1,7 +1,5 @@
 using UnityEngine;
-using Game.Logic;
 using Game;
-using Game.Utility;
 
 namespace Runner
 {

@@ -3,7 +3,6 @@ using Game;
 using GameFramework.Event;
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Logic;
 
 namespace Runner
 {

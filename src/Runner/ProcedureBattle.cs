@@ -6,6 +6,7 @@ using GameFramework.Procedure;
 using Game;
 using UnityGameFramework.Runtime;
 using Log = UnityGameFramework.Runtime.Log;
+using GameEntry = Game.GameEntry;
 
 #endregion
 

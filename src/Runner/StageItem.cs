@@ -3,9 +3,9 @@ using System.Collections;
 using UnityEngine.UI;
 using TMPro;
 using Game;
-using Game.Utility;
 using GameFramework.Resource;
 using UnityGameFramework.Runtime;
+using GameEntry = Game.GameEntry;
 using UnityEngine.Animations;
 using System.Linq;
 using System.Collections.Generic;
@@ -101,7 +101,7 @@ namespace Runner
             }
             else
             {
-                isUnlock = GameLevel.IsUnlockChapter(chapterId);
+                isUnlock = Logic.GameLevel.IsUnlockChapter(chapterId);
             }
 
             if (isUnlock)

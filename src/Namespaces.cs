@@ -1,0 +1,3 @@
+// Namespaces the files import and that hold nothing they use.
+namespace GameDataTable { }
+namespace BattleFramework.Model { }
