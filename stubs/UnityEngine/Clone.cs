@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
+#pragma warning disable SYSLIB0050
 namespace UnityEngine
 {
     internal static class Cloner

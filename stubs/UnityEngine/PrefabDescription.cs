@@ -48,7 +48,8 @@ namespace UnityEngine
                                 node.SetActive(bool.Parse(a1));
                                 break;
                             case "comp":
-                                comp = node.AddComponent(FindType(a1));
+                                var type = FindType(a1);
+                                comp = node.components.FirstOrDefault(c => c.GetType() == type) ?? node.AddComponent(type);
                                 break;
                             case "set":
                                 Set(comp ?? node.transform, a1, rest, root, node);
@@ -210,7 +211,7 @@ namespace UnityEngine
             while (queue.Count > 0)
             {
                 var (c, depth) = queue.Dequeue();
-                if (depth > 4) continue;
+                if (depth > 1) continue;
                 foreach (var f in Cloner.SerializedFields(c.GetType()))
                 {
                     var type = f.FieldType;
