@@ -44,9 +44,10 @@ namespace UnityEngine
         {
             string[] callbacks = pending.ToArray();
             pending.Clear();
-            GameObject target = callbacks.Length > 0 && listener != null ? GameObject.Find(listener) : null;
+            if (callbacks.Length == 0 || listener == null) return;
+            Component target = Array.Find(Object.FindObjectsOfType<Component>(), c => c.name == listener);
             foreach (string callback in callbacks)
-                if (target != null) target.SendMessage(callback);
+                if (target != null) target.gameObject.SendMessage(callback);
         }
     }
 }
