@@ -59,7 +59,8 @@ namespace UnityEngine
         internal static void Write(LogType type, string condition, string stackTrace)
         {
             string prefix = type == LogType.Log ? "" : type + ": ";
-            Console.WriteLine(prefix + (condition ?? "Null").Replace('\n', ' ').Replace("\r", ""));
+            string at = type == LogType.Exception ? " " + stackTrace.Split('\n')[0].Trim() : "";
+            Console.WriteLine(prefix + (condition ?? "Null").Replace('\n', ' ').Replace("\r", "") + at);
             logMessageReceived?.Invoke(condition, stackTrace, type);
         }
     }

@@ -108,7 +108,8 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             foreach (var c in components.ToArray())
-                if (c is MonoBehaviour && c) Messages.Send(c, methodName, value);
+                if (c is MonoBehaviour && c)
+                    Messages.Send(c, methodName, value, value != null || Messages.Find(c.GetType(), methodName) == null);
         }
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
     }

@@ -58,7 +58,7 @@ namespace UnityEngine
         public static void Quit()
         {
             var all = live.Where(c => c.awoken && !c.destroyed).ToArray();
-            foreach (var c in all) Messages.Send(c, "OnApplicationPause", true);
+            foreach (var c in all) Messages.Send(c, "OnApplicationPause", true, true);
             foreach (var c in all) Messages.Send(c, "OnApplicationQuit");
         }
 
@@ -169,24 +169,26 @@ namespace UnityEngine
     /// <summary>Finds message methods by name up the class hierarchy, private ones included.</summary>
     internal static class Messages
     {
-        static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
 
-        internal static MethodInfo Find(Type type, string name)
+        /// <summary>The method of that name taking arity (0 or 1) parameters, most derived first.</summary>
+        internal static MethodInfo Find(Type type, string name, int arity = 0)
         {
-            if (cache.TryGetValue((type, name), out var found)) return found;
+            if (cache.TryGetValue((type, name, arity), out var found)) return found;
             for (var t = type; t != null && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethod);
-            return cache[(type, name)] = found;
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arity && !m.IsGenericMethod);
+            return cache[(type, name, arity)] = found;
         }
 
-        internal static object Send(object target, string name, object arg = null)
+        /// <summary>Calls target.name(arg) (or name() when withArg is false); an exception is logged.</summary>
+        internal static object Send(object target, string name, object arg = null, bool withArg = false)
         {
-            var m = Find(target.GetType(), name);
+            var m = Find(target.GetType(), name, withArg ? 1 : 0);
             if (m == null) return null;
             try
             {
-                return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+                return m.Invoke(target, withArg ? new[] { arg } : null);
             }
             catch (TargetInvocationException e)
             {
