@@ -65,18 +65,6 @@ namespace UnityEngine
             Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
-
-        /// <summary>The descendant at a '/'-separated path of child names.</summary>
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (var part in path.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t is null) return null;
-            }
-            return t;
-        }
     }
 
     /// <summary>Every object's transform is a RectTransform here (UI and scene objects alike).</summary>
