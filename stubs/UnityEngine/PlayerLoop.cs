@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             Time.Advance();
             Input.NextFrame();
-            EarlyUpdate?.Invoke();
+            Raise(EarlyUpdate);
             foreach (var c in live.ToArray())
                 if (!c.started && c.enabledState && !c.destroyed)
                 {
@@ -39,7 +39,7 @@ namespace UnityEngine
                     co.Step();
                 }
             coroutines.RemoveAll(co => co.done);
-            LateUpdate?.Invoke();
+            Raise(LateUpdate);
             while (destroyQueue.Count > 0)
             {
                 var batch = destroyQueue.ToArray();
@@ -47,6 +47,21 @@ namespace UnityEngine
                 foreach (var o in batch) DestroyNow(o);
             }
             live.RemoveAll(c => c.destroyed);
+        }
+
+        static void Raise(Action handlers)
+        {
+            foreach (Action h in handlers?.GetInvocationList() ?? Array.Empty<Delegate>())
+            {
+                try
+                {
+                    h();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
 
         public static void RunSeconds(float seconds)
