@@ -41,16 +41,16 @@ namespace Game
             m_CachedCanvas.sortingOrder = OriginalDepth + uiGroupDepth * 100 + depthInUIGroup;
         }
 
-        public virtual void OnShowUI(object userData)
+        public override void OnShowUI(object userData)
         {
             m_CachedCanvas.enabled = true;
         }
 
-        public virtual void HideUI()
+        public override void HideUI()
         {
         }
 
-        public void ChangeToHideLayer()
+        public override void ChangeToHideLayer()
         {
             m_CachedCanvas.enabled = false;
             HideUI();
