@@ -33,7 +33,8 @@ namespace UnityEngine
             foreach (var c in live.ToArray())
                 if (c.started && c.enabledState && !c.destroyed) Messages.Send(c, "Update");
             foreach (var co in coroutines.ToArray())
-                if (!co.done && co.lastFrame != Time.frameCount && co.Ready)
+                if (!co.owner.gameObject.activeInHierarchy) co.done = true;
+                else if (!co.done && co.lastFrame != Time.frameCount && co.Ready)
                 {
                     co.lastFrame = Time.frameCount;
                     co.Step();
