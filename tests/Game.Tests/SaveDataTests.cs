@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using VELVADOR.Save_Data;
+using Xunit;
+
+namespace Game.Tests;
+
+public class SaveHost : MonoBehaviour { }
+
+/// <summary>
+/// Saves go through DataSaveFactory into the SQLite file under $GAME_DATA_DIR and come back
+/// when a new factory and store open the same folder (a restart of the game).
+/// </summary>
+public class SaveDataTests
+{
+    private readonly string _dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "save-test-" + System.Guid.NewGuid().ToString("N"));
+
+    private DataSaveFactory Start()
+    {
+        System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dir);
+        // DBSyncManager is a process-wide singleton; a restart begins without it.
+        typeof(DBSyncManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        DataSaveFactory factory = new DataSaveFactory();
+        factory.Init(new GameObject("SaveHost").AddComponent<SaveHost>());
+        return factory;
+    }
+
+    [Fact]
+    public void FlushedSaveIsReadBackAfterRestart()
+    {
+        DataSaveFactory factory = Start();
+        Assert.Null(factory.LoadLevel());
+
+        Data_Level level = new Data_Level { MaxLevel = 3 };
+        level.LevelInfos = new List<Data_LevelInfo> { new Data_LevelInfo(3, 1) { AdReward = true } };
+        factory.SaveLevel(level);
+        factory.SaveSkin(new Data_Skin { Skin = "1,4", UsedSkin = 4 });
+        // What GameSaveData.OnApplicationQuit does: write every queued change now.
+        factory.SaveImmediately();
+
+        factory = Start();
+        Data_Level loaded = factory.LoadLevel();
+        Assert.Equal(3, loaded.MaxLevel);
+        Assert.Equal(3, Assert.Single(loaded.LevelInfos).LevelID);
+        Assert.True(loaded.LevelInfos[0].AdReward);
+        Assert.Equal("1,4", factory.LoadSkin().Skin);
+        Assert.Equal(4, factory.LoadSkin().UsedSkin);
+    }
+
+    [Fact]
+    public void SaveIsWrittenByTheFrameLoop()
+    {
+        DataSaveFactory factory = Start();
+        factory.SaveCoin(new Data_Coin { Coin = 25 });
+        PlayerLoop.RunFrame();
+        PlayerLoop.RunFrame();
+
+        Assert.Equal(25, Start().LoadCoin().Coin);
+    }
+}
