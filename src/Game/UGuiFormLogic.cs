@@ -41,16 +41,16 @@ namespace Game
             m_CachedCanvas.sortingOrder = OriginalDepth + uiGroupDepth * 100 + depthInUIGroup;
         }
 
-        public override void OnShowUI(object userData)
+        public virtual void OnShowUI(object userData)
         {
             m_CachedCanvas.enabled = true;
         }
 
-        public override void HideUI()
+        public virtual void HideUI()
         {
         }
 
-        public override void ChangeToHideLayer()
+        public void ChangeToHideLayer()
         {
             m_CachedCanvas.enabled = false;
             HideUI();

@@ -15,24 +15,11 @@ namespace UnityGameFramework.Runtime
     }
 
     /// <summary>
-    /// The form's own behaviour. OnShowUI, HideUI and ChangeToHideLayer are the project's additions
-    /// (WindowManager calls them through UIForm.Logic); subclasses override them.
+    /// The form's own behaviour.
     /// </summary>
     public abstract class UIFormLogic : MonoBehaviour
     {
         public UIForm UIForm { get; internal set; }
-
-        public virtual void OnShowUI(object userData)
-        {
-        }
-
-        public virtual void HideUI()
-        {
-        }
-
-        public virtual void ChangeToHideLayer()
-        {
-        }
 
         protected internal virtual void OnInit(object userData)
         {
