@@ -7,6 +7,13 @@ using Xunit;
 namespace Game.Tests;
 
 /// <summary>
+/// The frame loop, the save folder and the framework object are process-wide, so these tests run
+/// alone.
+/// </summary>
+[CollectionDefinition("PlayerLoop", DisableParallelization = true)]
+public class PlayerLoopCollection { }
+
+/// <summary>
 /// Battles run in-process: a framework object with the components a battle uses, the battle
 /// tables, level XML and prefabs loaded as ProcedurePreload and LoadingUIForm load them, then
 /// P_BattleNode instantiated and BattleGame.StartBattle called as BattleController does.
@@ -15,6 +22,7 @@ namespace Game.Tests;
 public class BattleTests
 {
     static bool _loaded;
+    static BattleGame _game;
 
     static void Frames(int count)
     {
@@ -64,8 +72,11 @@ public class BattleTests
     static BattleGame Start(int level, bool touching)
     {
         Load();
+        // A battle left by a failed test is left first.
+        if (_game != null)
+            Leave();
         var node = (GameObject)UnityEngine.Object.Instantiate(GameBattleResource.BattleResource.GetAsset(BattleConst.PrefebBattleNode));
-        var game = node.GetComponent<BattleGame>();
+        var game = _game = node.GetComponent<BattleGame>();
         game.StartBattle(level);
         Input.SetTouch(touching);
         Frames(1);
@@ -80,11 +91,16 @@ public class BattleTests
         return Contexts.sharedInstance.gameInfo.battleState.Value;
     }
 
-    static void Quit(BattleGame game)
+    static void Leave()
     {
         Input.SetTouch(false);
         GameEntry.Event.Fire(null, new GameUIToBattleStateArgs(BattleConst.BridgeState.UIQuit));
         Frames(3);
+    }
+
+    static void Quit(BattleGame game)
+    {
+        Leave();
         Assert.True(game == null);
         Assert.Empty(Contexts.sharedInstance.game.GetEntities());
     }
@@ -99,12 +115,13 @@ public class BattleTests
     {
         var game = Start(1, false);
         var entities = Contexts.sharedInstance.game.GetEntities();
-        // Level 1: map, background, three stars, two bars, the end and the ball of skin 1.
-        Assert.Equal(new[] { "J_XX_51001", "J_XX_51001", "J_XX_51001", "P_BG", "P_Ball_01_blue", "P_Map_01", "P_ed_2bs_10103", "P_ex_2bs_10101", "U_end_99999" },
-            entities.Select(e => e.asset.Value).OrderBy(n => n, System.StringComparer.Ordinal));
+        // Level 1: map, background, three stars, two bars, the end and the ball of the equipped skin.
+        Assert.Equal(new[] { "J_XX_51001", "J_XX_51001", "J_XX_51001", "P_BG", "P_Map_01", "P_ed_2bs_10103", "P_ex_2bs_10101", "U_end_99999" },
+            entities.Where(e => !e.hasBallInfo).Select(e => e.asset.Value).OrderBy(n => n, System.StringComparer.Ordinal));
         var views = game.GetComponentsInChildren<IView>(true);
         Assert.Equal(entities.Length, views.Length);
         var ball = Ball();
+        Assert.StartsWith(string.Format("P_Ball_{0:00}_", Logic.Skin.CurrentSkin), ball.asset.Value);
         Assert.Equal(new Vector2(0, 0), ball.position.Position);
         Assert.Equal(new[] { 0f, 10f, 16f, 26f, 26f + Vector2.Distance(new Vector2(6, 20), Vector2.zero) }, ball.wayPoints.WayLength);
         Assert.Equal(3, ball.winCondition.WinStar);
