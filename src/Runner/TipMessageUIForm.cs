@@ -7,7 +7,7 @@ namespace Runner
     /// Logic of the U_TipMessageUI form: shows the I2 term it is given, then closes itself after
     /// showTime seconds (real time).
     /// </summary>
-    public class TipUIForm : UGuiFormLogic
+    public class TipMessageUIForm : UGuiFormLogic
     {
         public TextMeshProUGUI mTipText;
         public float showTime = 2f;
