@@ -11,10 +11,12 @@ namespace VELVADOR.Save_Data
 
         public IEnumerable<string> fileNames => _files.Keys;
 
+        /// <summary>
+        /// A file that was never written reads as an empty one.
+        /// </summary>
         public SyncDataObject GetFile(string filename)
         {
-            _files.TryGetValue(filename, out SyncDataObject file);
-            return file;
+            return _files.TryGetValue(filename, out SyncDataObject file) ? file : new SyncDataObject();
         }
 
         /// <summary>
