@@ -233,16 +233,12 @@ namespace Game
                     dataLevel.LevelInfos = new List<Data_LevelInfo>();
                 }
 
-                // Any stored entry is replaced by a new object built from id and chapter alone.
-                // Nothing is written to save data until Save.
+                // A stored entry is kept as it is, with its stars and ad flag. Nothing is written
+                // to save data until Save.
                 int index = dataLevel.LevelInfos.FindIndex(p => p.LevelID == levelInfo.LevelID);
                 if (index < 0)
                 {
                     dataLevel.LevelInfos.Add(levelInfo);
-                }
-                else
-                {
-                    dataLevel.LevelInfos[index] = levelInfo;
                 }
 
 

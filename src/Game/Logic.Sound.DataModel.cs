@@ -11,7 +11,7 @@ namespace Game
         {
             /// <summary>
             /// -1 means no UI music started. PlayUIMusic starts the music once, and StopUIMusic
-            /// clears the id so the next call starts it again.
+            /// stops it and clears the id so the next call starts it again.
             /// </summary>
             static int soundId = -1;
 
@@ -25,6 +25,7 @@ namespace Game
 
             public static void StopUIMusic()
             {
+                GameSoundManager.Instance.CloseSound(soundId);
                 soundId = -1;
             }
         }
