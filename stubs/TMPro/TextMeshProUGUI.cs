@@ -10,7 +10,6 @@ namespace TMPro
         [SerializeField] float m_fontSize = 36;
 
         public string text { get => m_text; set => m_text = value; }
-        public float fontSize { get => m_fontSize; set => m_fontSize = value; }
         /// <summary>Half the font size per character: a plain estimate of the laid-out width.</summary>
         public float preferredWidth => (m_text?.Length ?? 0) * m_fontSize * 0.5f;
     }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -11,7 +10,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
     }
 
     public class Sprite : Object { }
@@ -54,22 +52,18 @@ namespace UnityEngine
         }
 
         public MainModule main => new MainModule(this);
-        public bool isPlaying => m_Playing;
         public void Play() => Play(true);
         public void Play(bool withChildren)
         {
             if (!withChildren) m_Playing = true;
             else foreach (var p in GetComponentsInChildren<ParticleSystem>()) p.m_Playing = true;
         }
-        public void Stop() => m_Playing = false;
     }
 
     public class Animation : Behaviour
     {
         [NonSerialized] string m_Playing;
 
-        /// <summary>The clip last played, null when stopped.</summary>
-        public string playing => m_Playing;
         public bool Play() => Play("default");
         public bool Play(string animation)
         {
@@ -95,8 +89,6 @@ namespace UnityEngine
 
         static Animator() => PlayerLoop.LateUpdate += Tick;
 
-        /// <summary>The last value set for a parameter (a trigger reads true), or null.</summary>
-        public object GetParameter(string name) => parameters.TryGetValue(name, out var v) ? v : null;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetTrigger(string name)

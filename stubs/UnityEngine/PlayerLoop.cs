@@ -222,7 +222,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)scaled;
-        public static float unscaledTime => (float)real;
         public static float realtimeSinceStartup => (float)real;
         public static int frameCount { get; private set; }
         internal static double scaledD => scaled;
@@ -254,8 +253,6 @@ namespace UnityEngine
             this.owner = owner;
             stack.Push(routine);
         }
-
-        internal void Stop() => done = true;
 
         internal bool Ready =>
             (waitFor == null || waitFor.done) && Time.scaledD >= scaledUntil - 1e-6 && Time.realD >= realUntil - 1e-6;
