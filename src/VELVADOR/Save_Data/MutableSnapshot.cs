@@ -11,10 +11,10 @@ namespace VELVADOR.Save_Data
 
         public IEnumerable<string> fileNames => _files.Keys;
 
+        /// <summary>A file never saved reads as an empty object (a new user's slot), not as unreadable data.</summary>
         public SyncDataObject GetFile(string filename)
         {
-            _files.TryGetValue(filename, out SyncDataObject file);
-            return file;
+            return _files.TryGetValue(filename, out SyncDataObject file) ? file : new SyncDataObject();
         }
 
         /// <summary>
