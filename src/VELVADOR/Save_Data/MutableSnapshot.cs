@@ -11,7 +11,9 @@ namespace VELVADOR.Save_Data
 
         public IEnumerable<string> fileNames => _files.Keys;
 
-        /// <summary>A file never saved reads as an empty object (a new user's slot), not as unreadable data.</summary>
+        /// <summary>
+        /// A file that was never written reads as an empty one.
+        /// </summary>
         public SyncDataObject GetFile(string filename)
         {
             return _files.TryGetValue(filename, out SyncDataObject file) ? file : new SyncDataObject();
