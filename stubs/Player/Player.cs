@@ -126,10 +126,14 @@ public static class Player
             return;
         }
         found.Add(new KeyValuePair<string, GameObject>(path, t.gameObject));
+        var seen = new Dictionary<string, int>();
         for (int i = 0; i < t.childCount; i++)
         {
+            // Like-named siblings (list cells) are told apart as NAME, NAME[1], NAME[2]...
             Transform child = t.GetChild(i);
-            Walk(child, path + "/" + child.name, found);
+            seen[child.name] = seen.TryGetValue(child.name, out int n) ? n + 1 : 0;
+            string name = seen[child.name] == 0 ? child.name : child.name + "[" + seen[child.name] + "]";
+            Walk(child, path + "/" + name, found);
         }
     }
 
@@ -193,7 +197,7 @@ public static class Player
             }
         }
         var gameInfo = Contexts.sharedInstance.gameInfo;
-        if (gameInfo.hasBattleState && gameInfo.battleState.Value != BattleConst.BattleState.Battle_None)
+        if (UnityEngine.Object.FindObjectsOfType<BattleGame>().Length > 0 && gameInfo.hasBattleState)
         {
             string line = "battle " + gameInfo.battleState.Value;
             foreach (GameEntity ball in Contexts.sharedInstance.game.GetGroup(GameMatcher.WinCondition).GetEntities())
