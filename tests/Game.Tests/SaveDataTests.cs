@@ -12,6 +12,7 @@ public class SaveHost : MonoBehaviour { }
 /// Saves go through DataSaveFactory into the SQLite file under $GAME_DATA_DIR and come back
 /// when a new factory and store open the same folder (a restart of the game).
 /// </summary>
+[Collection("PlayerLoop")]
 public class SaveDataTests : System.IDisposable
 {
     private readonly string _dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "save-test-" + System.Guid.NewGuid().ToString("N"));
