@@ -11,6 +11,7 @@ using UnityGameFramework.Runtime;
 public static class Player
 {
     static UIComponent ui;
+    static SoundComponent sound;
 
     public static int Main()
     {
@@ -60,7 +61,7 @@ public static class Player
         ui.AddUIGroup("pop", 1);
         ui.AddUIGroup("msg", 2);
         ui.AddUIGroup("loading", 3);
-        var sound = framework.AddComponent<SoundComponent>();
+        sound = framework.AddComponent<SoundComponent>();
         sound.AddSoundGroup("Music");
         sound.AddSoundGroup("UISound");
         sound.AddSoundGroup("Battle");
@@ -202,5 +203,15 @@ public static class Player
             }
             Console.WriteLine(line);
         }
+        string sounds = "sound";
+        foreach (string group in new[] { "Music", "UISound", "Battle" })
+        {
+            sounds += " " + group + (sound.IsMuted(group) ? " muted" : " on");
+        }
+        foreach (string playing in sound.PlayingSounds)
+        {
+            sounds += " playing " + Path.GetFileNameWithoutExtension(playing);
+        }
+        Console.WriteLine(sounds);
     }
 }

@@ -21,6 +21,12 @@ namespace UnityGameFramework.Runtime
             return m_GroupMute.TryGetValue(soundGroupName, out mute) && mute;
         }
 
+        /// <summary>Asset names of the looping sounds playing now (read by the player's show).</summary>
+        public IEnumerable<string> PlayingSounds
+        {
+            get { return m_Playing.Values; }
+        }
+
         public void Mute(string soundGroupName, bool mute)
         {
             if (!m_GroupMute.ContainsKey(soundGroupName))
