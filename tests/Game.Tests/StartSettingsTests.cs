@@ -82,4 +82,23 @@ public class StartSettingsTests
         Assert.Contains("text U_SettingUI/mLanguageText \"简体中文\"", shows[1]);
         Directory.Delete(dir, true);
     }
+
+    [Fact]
+    public void TheStartScreenUnderTheSkinBoxFollowsTheStarsAndTheSkinBought()
+    {
+        // Level 1 won holding the screen and its stars doubled by the video: 20 stars, skin 2's price.
+        string dir = PlayerRun.NewDataDir();
+        string output = PlayerRun.Run("wait 5\nclick mStartButton\nwait 4.5\ntouch down\nwait 20\ntouch up\n" +
+            "click mVideoButton\nwait 3\nclick mHomeButton\nwait 3\nshow\nclick mSkinButton\nwait 1\n" +
+            "click Page(Clone)/Item1\nwait 1\nshow\nquit\n", dir);
+        string[] shows = Shows(output);
+
+        Assert.Contains("text U_StartUI/mStarText \"20\"", shows[0]);
+        Assert.Contains("image U_StartUI/mSkinImage P_Ball_01_blue", shows[0]);
+        // Still open under the box, the start screen took the new count and skin from the events.
+        Assert.Contains("form U_SkinUI", shows[1]);
+        Assert.Contains("text U_StartUI/mStarText \"0\"", shows[1]);
+        Assert.Contains("image U_StartUI/mSkinImage P_Ball_02_cat", shows[1]);
+        Directory.Delete(dir, true);
+    }
 }
