@@ -41,10 +41,18 @@ namespace BravoNix
             }
         }
 
-        /// <summary>Pages are 1-based and clamped to the list.</summary>
+        /// <summary>Pages are 1-based and clamped to the list. Moving to a page draws its cells again
+        /// (here every cell is on show): disposed cells are rebuilt, live ones refreshed.</summary>
         public void SetToPageIndex(int index)
         {
             page = Math.Max(1, Math.Min(index, count));
+            if (cells.Count == 0)
+            {
+                ShowList(count);
+                return;
+            }
+            for (int i = 0; i < cells.Count; i++)
+                if (onRefresh != null) onRefresh(cells[i], i);
         }
 
         public GameObject GetItemByIndex(int index)

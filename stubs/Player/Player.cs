@@ -184,7 +184,7 @@ public static class Player
                 Image image = go.GetComponent<Image>();
                 if (image != null && image.enabled && image.sprite != null)
                 {
-                    Console.WriteLine("  image " + item.Key + " " + image.sprite.name);
+                    Console.WriteLine("  image " + item.Key + " " + image.sprite.name + (image.color.Equals(Color.white) ? "" : " " + image.color));
                 }
                 if (Clickable(go))
                 {

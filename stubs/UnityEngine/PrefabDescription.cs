@@ -186,6 +186,7 @@ namespace UnityEngine
             if (value.StartsWith("@") && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
                 return Reference(type, Node(root, value.Substring(1)));
             if (type == typeof(string)) return value;
+            if (type == typeof(Sprite)) return new Sprite { name = value };
             if (type.IsEnum) return Enum.Parse(type, value, true);
             if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
             {
