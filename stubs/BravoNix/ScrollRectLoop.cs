@@ -41,10 +41,12 @@ namespace BravoNix
             }
         }
 
-        /// <summary>Pages are 1-based and clamped to the list.</summary>
+        /// <summary>Pages are 1-based and clamped to the list. Moving lays the cells out again, each refreshed with its index.</summary>
         public void SetToPageIndex(int index)
         {
             page = Math.Max(1, Math.Min(index, count));
+            for (int i = 0; i < cells.Count; i++)
+                if (onRefresh != null && cells[i] != null) onRefresh(cells[i], i);
         }
 
         public GameObject GetItemByIndex(int index)

@@ -129,7 +129,10 @@ public static class Player
         for (int i = 0; i < t.childCount; i++)
         {
             Transform child = t.GetChild(i);
-            Walk(child, path + "/" + child.name, found);
+            // A repeated name among siblings (list cells) gets #2, #3... so each can be clicked.
+            int same = 1;
+            for (int j = 0; j < i; j++) same += t.GetChild(j).name == child.name ? 1 : 0;
+            Walk(child, path + "/" + child.name + (same > 1 ? "#" + same : ""), found);
         }
     }
 
@@ -174,7 +177,7 @@ public static class Player
                 TextMeshProUGUI tmp = go.GetComponent<TextMeshProUGUI>();
                 if (tmp != null && tmp.enabled && !string.IsNullOrEmpty(tmp.text))
                 {
-                    Console.WriteLine("  text " + item.Key + " \"" + tmp.text + "\"");
+                    Console.WriteLine("  text " + item.Key + " \"" + tmp.text + "\"" + (tmp.color.Equals(Color.red) ? " red" : ""));
                 }
                 Text text = go.GetComponent<Text>();
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
@@ -198,7 +201,7 @@ public static class Player
             string line = "battle " + gameInfo.battleState.Value;
             foreach (GameEntity ball in Contexts.sharedInstance.game.GetGroup(GameMatcher.WinCondition).GetEntities())
             {
-                line += " stars " + ball.winCondition.CurrentStar + "/" + ball.winCondition.WinStar;
+                line += " stars " + ball.winCondition.CurrentStar + "/" + ball.winCondition.WinStar + (ball.hasAsset ? " ball " + ball.asset.Value : "");
             }
             Console.WriteLine(line);
         }
