@@ -11,6 +11,7 @@ using UnityGameFramework.Runtime;
 public static class Player
 {
     static UIComponent ui;
+    static SoundComponent sound;
 
     public static int Main()
     {
@@ -60,7 +61,7 @@ public static class Player
         ui.AddUIGroup("pop", 1);
         ui.AddUIGroup("msg", 2);
         ui.AddUIGroup("loading", 3);
-        var sound = framework.AddComponent<SoundComponent>();
+        sound = framework.AddComponent<SoundComponent>();
         sound.AddSoundGroup("Music");
         sound.AddSoundGroup("UISound");
         sound.AddSoundGroup("Battle");
@@ -126,13 +127,14 @@ public static class Player
             return;
         }
         found.Add(new KeyValuePair<string, GameObject>(path, t.gameObject));
+        var seen = new Dictionary<string, int>();
         for (int i = 0; i < t.childCount; i++)
         {
+            // Like-named siblings (list cells) are told apart as NAME, NAME[1], NAME[2]...
             Transform child = t.GetChild(i);
-            // A repeated name among siblings (list cells) gets #2, #3... so each can be clicked.
-            int same = 1;
-            for (int j = 0; j < i; j++) same += t.GetChild(j).name == child.name ? 1 : 0;
-            Walk(child, path + "/" + child.name + (same > 1 ? "#" + same : ""), found);
+            seen[child.name] = seen.TryGetValue(child.name, out int n) ? n + 1 : 0;
+            string name = seen[child.name] == 0 ? child.name : child.name + "[" + seen[child.name] + "]";
+            Walk(child, path + "/" + name, found);
         }
     }
 
@@ -196,7 +198,7 @@ public static class Player
             }
         }
         var gameInfo = Contexts.sharedInstance.gameInfo;
-        if (gameInfo.hasBattleState && gameInfo.battleState.Value != BattleConst.BattleState.Battle_None)
+        if (UnityEngine.Object.FindObjectsOfType<BattleGame>().Length > 0 && gameInfo.hasBattleState)
         {
             string line = "battle " + gameInfo.battleState.Value;
             foreach (GameEntity ball in Contexts.sharedInstance.game.GetGroup(GameMatcher.WinCondition).GetEntities())
@@ -205,5 +207,15 @@ public static class Player
             }
             Console.WriteLine(line);
         }
+        string sounds = "sound";
+        foreach (string group in new[] { "Music", "UISound", "Battle" })
+        {
+            sounds += " " + group + (sound.IsMuted(group) ? " muted" : " on");
+        }
+        foreach (string playing in sound.PlayingSounds)
+        {
+            sounds += " playing " + Path.GetFileNameWithoutExtension(playing);
+        }
+        Console.WriteLine(sounds);
     }
 }
