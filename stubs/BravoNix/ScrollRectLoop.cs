@@ -41,8 +41,8 @@ namespace BravoNix
             }
         }
 
-        /// <summary>Pages are 1-based and clamped to the list. Moving to a page draws its cells again
-        /// (here every cell is on show): disposed cells are rebuilt, live ones refreshed.</summary>
+        /// <summary>Pages are 1-based and clamped to the list. Moving lays the cells out again, each refreshed with its index
+        /// (disposed cells are rebuilt).</summary>
         public void SetToPageIndex(int index)
         {
             page = Math.Max(1, Math.Min(index, count));
@@ -52,7 +52,7 @@ namespace BravoNix
                 return;
             }
             for (int i = 0; i < cells.Count; i++)
-                if (onRefresh != null) onRefresh(cells[i], i);
+                if (onRefresh != null && cells[i] != null) onRefresh(cells[i], i);
         }
 
         public GameObject GetItemByIndex(int index)

@@ -179,7 +179,7 @@ public static class Player
                 TextMeshProUGUI tmp = go.GetComponent<TextMeshProUGUI>();
                 if (tmp != null && tmp.enabled && !string.IsNullOrEmpty(tmp.text))
                 {
-                    Console.WriteLine("  text " + item.Key + " \"" + tmp.text + "\"");
+                    Console.WriteLine("  text " + item.Key + " \"" + tmp.text + "\"" + (tmp.color.Equals(Color.red) ? " red" : ""));
                 }
                 Text text = go.GetComponent<Text>();
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
@@ -203,7 +203,7 @@ public static class Player
             string line = "battle " + gameInfo.battleState.Value;
             foreach (GameEntity ball in Contexts.sharedInstance.game.GetGroup(GameMatcher.WinCondition).GetEntities())
             {
-                line += " stars " + ball.winCondition.CurrentStar + "/" + ball.winCondition.WinStar;
+                line += " stars " + ball.winCondition.CurrentStar + "/" + ball.winCondition.WinStar + (ball.hasAsset ? " ball " + ball.asset.Value : "");
             }
             Console.WriteLine(line);
         }
