@@ -41,10 +41,18 @@ namespace BravoNix
             }
         }
 
-        /// <summary>Pages are 1-based and clamped to the list.</summary>
+        /// <summary>Pages are 1-based and clamped to the list. Moving lays the cells out again, each refreshed with its index
+        /// (disposed cells are rebuilt).</summary>
         public void SetToPageIndex(int index)
         {
             page = Math.Max(1, Math.Min(index, count));
+            if (cells.Count == 0)
+            {
+                ShowList(count);
+                return;
+            }
+            for (int i = 0; i < cells.Count; i++)
+                if (onRefresh != null && cells[i] != null) onRefresh(cells[i], i);
         }
 
         public GameObject GetItemByIndex(int index)
