@@ -23,7 +23,8 @@ namespace UnityEngine
             {
                 case "isRewardVideo":
                 case "isRewardInterstitial":
-                    return true;
+                    // With GAME_SDK_NO_VIDEO set no ad has loaded, as on a device without fill.
+                    return Environment.GetEnvironmentVariable("GAME_SDK_NO_VIDEO") == null;
                 case "getPayConfig":
                     return "{\"inAppProductInfo\":[]}";
             }

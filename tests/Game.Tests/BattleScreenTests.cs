@@ -168,4 +168,18 @@ public class BattleScreenTests
         Assert.DoesNotContain("[player] error", output);
         Directory.Delete(dir, true);
     }
+
+    [Fact]
+    public void WithNoVideoReadyATipSaysSoAndClosesItself()
+    {
+        string dir = PlayerRun.NewDataDir();
+        string output = PlayerRun.Run(Start + WinHeld + "click mVideoButton\nwait 0.5\nshow\nwait 3\nshow\nquit\n", dir, noVideo: true);
+
+        string tip = After(output, "U_SuccessUI/mVideoButton");
+        Assert.Contains("form U_TipMessageUI\n  text U_TipMessageUI/mTipText \"The video is not ready yet\"", tip);
+        Assert.DoesNotContain("[sdk] showRewardAd", tip);
+        Assert.Equal(1, Regex.Matches(tip, "form U_TipMessageUI").Count);
+        Assert.Contains("text U_SuccessUI/mStarText \"10\"", tip.Substring(tip.LastIndexOf("form U_SuccessUI")));
+        Directory.Delete(dir, true);
+    }
 }

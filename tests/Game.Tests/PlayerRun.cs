@@ -16,7 +16,7 @@ public static class PlayerRun
     }
 
     /// <summary>Feeds the commands (one a line) to `dotnet Player.dll` with GAME_DATA_DIR = dataDir.</summary>
-    public static string Run(string commands, string dataDir)
+    public static string Run(string commands, string dataDir, bool noVideo = false)
     {
         var info = new ProcessStartInfo("dotnet", "Player.dll")
         {
@@ -26,6 +26,10 @@ public static class PlayerRun
             RedirectStandardError = true,
         };
         info.Environment["GAME_DATA_DIR"] = dataDir;
+        if (noVideo)
+        {
+            info.Environment["GAME_SDK_NO_VIDEO"] = "1";
+        }
         using var process = Process.Start(info);
         var output = process.StandardOutput.ReadToEndAsync();
         var error = process.StandardError.ReadToEndAsync();
