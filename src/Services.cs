@@ -3,8 +3,7 @@ using UnityEngine;
 using static BattleConst;
 
 /// <summary>
-/// The battle's services, made for each battle by BattleGame.StartBattle and dropped when the
-/// battle node is destroyed.
+/// The battle's services, made anew for each battle by BattleGame.StartBattle.
 /// </summary>
 public class Services
 {
@@ -13,11 +12,9 @@ public class Services
     public ITimeService TimeService { get; private set; }
     public IResourceService ResourceService { get; private set; }
     public InputService InputService { get; private set; }
-    public BaseGame Game { get; private set; }
 
     public void Initialize(BaseGame game)
     {
-        Game = game;
         TimeService = new TimeService();
         ResourceService = new ResourceService();
         InputService = new InputService();
@@ -28,7 +25,6 @@ public class Services
     /// </summary>
     public void Destory()
     {
-        Game = null;
     }
 }
 

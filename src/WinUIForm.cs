@@ -2,6 +2,7 @@ using Game;
 using GameFramework.Event;
 using System;
 using UnityEngine;
+using static Game.Logic;
 using UnityEngine.UI;
 using DG.Tweening;
 using Runner;
@@ -30,7 +31,7 @@ public class WinUIForm : UGuiFormLogic
 
 
 
-        DRSkin drSkin = GameEntry.DataTable.GetDataTable<DRSkin>().GetDataRow((int)Logic.Skin.CurrentSkin);
+        DRSkin drSkin = GameEntry.DataTable.GetDataTable<DRSkin>().GetDataRow((int)Skin.CurrentSkin);
 
 
         // The "show" trigger starts the win animation on winAnimator.

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Entitas;
 
 public static class GameInfoComponentsLookup {
@@ -28,10 +27,7 @@ public sealed partial class GameInfoMatcher {
         return matcher;
     }
 
-    public static readonly IMatcher<GameInfoEntity> Asset = Of(GameInfoComponentsLookup.Asset);
     public static readonly IMatcher<GameInfoEntity> BattleState = Of(GameInfoComponentsLookup.BattleState);
-    public static readonly IMatcher<GameInfoEntity> BattleStateListener = Of(GameInfoComponentsLookup.BattleStateListener);
-    public static readonly IMatcher<GameInfoEntity> GameInfoTeardownListener = Of(GameInfoComponentsLookup.GameInfoTeardownListener);
     public static readonly IMatcher<GameInfoEntity> Teardown = Of(GameInfoComponentsLookup.Teardown);
 
     public static IAllOfMatcher<GameInfoEntity> AllOf(params IMatcher<GameInfoEntity>[] matchers) {
@@ -78,10 +74,6 @@ public sealed partial class GameInfoContext : Context<GameInfoEntity> {
             entity.ReplaceBattleState(newValue);
         }
     }
-
-    public void RemoveBattleState() {
-        battleStateEntity.Destroy();
-    }
 }
 
 public sealed partial class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity {
@@ -120,57 +112,11 @@ public sealed partial class GameInfoEntity : Entity, IAssetEntity, ITeardownEnti
         ReplaceComponent(GameInfoComponentsLookup.BattleState, component);
     }
 
-    public void RemoveBattleState() { RemoveComponent(GameInfoComponentsLookup.BattleState); }
-
     public BattleStateListenerComponent battleStateListener { get { return (BattleStateListenerComponent)GetComponent(GameInfoComponentsLookup.BattleStateListener); } }
     public bool hasBattleStateListener { get { return HasComponent(GameInfoComponentsLookup.BattleStateListener); } }
 
-    public void ReplaceBattleStateListener(List<IBattleStateListener> newValue) {
-        var component = (BattleStateListenerComponent)CreateComponent(GameInfoComponentsLookup.BattleStateListener, typeof(BattleStateListenerComponent));
-        component.value = newValue;
-        ReplaceComponent(GameInfoComponentsLookup.BattleStateListener, component);
-    }
-
-    public void AddBattleStateListener(IBattleStateListener value) {
-        var listeners = hasBattleStateListener ? battleStateListener.value : new List<IBattleStateListener>();
-        listeners.Add(value);
-        ReplaceBattleStateListener(listeners);
-    }
-
-    public void RemoveBattleStateListener(IBattleStateListener value, bool removeComponentWhenEmpty = true) {
-        var listeners = battleStateListener.value;
-        listeners.Remove(value);
-        if (removeComponentWhenEmpty && listeners.Count == 0) {
-            RemoveComponent(GameInfoComponentsLookup.BattleStateListener);
-        } else {
-            ReplaceBattleStateListener(listeners);
-        }
-    }
-
     public GameInfoTeardownListenerComponent gameInfoTeardownListener { get { return (GameInfoTeardownListenerComponent)GetComponent(GameInfoComponentsLookup.GameInfoTeardownListener); } }
     public bool hasGameInfoTeardownListener { get { return HasComponent(GameInfoComponentsLookup.GameInfoTeardownListener); } }
-
-    public void ReplaceGameInfoTeardownListener(List<IGameInfoTeardownListener> newValue) {
-        var component = (GameInfoTeardownListenerComponent)CreateComponent(GameInfoComponentsLookup.GameInfoTeardownListener, typeof(GameInfoTeardownListenerComponent));
-        component.value = newValue;
-        ReplaceComponent(GameInfoComponentsLookup.GameInfoTeardownListener, component);
-    }
-
-    public void AddGameInfoTeardownListener(IGameInfoTeardownListener value) {
-        var listeners = hasGameInfoTeardownListener ? gameInfoTeardownListener.value : new List<IGameInfoTeardownListener>();
-        listeners.Add(value);
-        ReplaceGameInfoTeardownListener(listeners);
-    }
-
-    public void RemoveGameInfoTeardownListener(IGameInfoTeardownListener value, bool removeComponentWhenEmpty = true) {
-        var listeners = gameInfoTeardownListener.value;
-        listeners.Remove(value);
-        if (removeComponentWhenEmpty && listeners.Count == 0) {
-            RemoveComponent(GameInfoComponentsLookup.GameInfoTeardownListener);
-        } else {
-            ReplaceGameInfoTeardownListener(listeners);
-        }
-    }
 
     public bool isTeardown {
         get { return HasComponent(GameInfoComponentsLookup.Teardown); }

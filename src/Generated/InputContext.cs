@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Entitas;
 
 public static class InputComponentsLookup {
@@ -20,7 +19,6 @@ public sealed partial class InputMatcher {
         return matcher;
     }
 
-    public static readonly IMatcher<InputEntity> InputTeardownListener = Of(InputComponentsLookup.InputTeardownListener);
     public static readonly IMatcher<InputEntity> Teardown = Of(InputComponentsLookup.Teardown);
 }
 
@@ -41,28 +39,6 @@ public sealed partial class InputEntity : Entity, ITeardownEntity {
 
     public InputTeardownListenerComponent inputTeardownListener { get { return (InputTeardownListenerComponent)GetComponent(InputComponentsLookup.InputTeardownListener); } }
     public bool hasInputTeardownListener { get { return HasComponent(InputComponentsLookup.InputTeardownListener); } }
-
-    public void ReplaceInputTeardownListener(List<IInputTeardownListener> newValue) {
-        var component = (InputTeardownListenerComponent)CreateComponent(InputComponentsLookup.InputTeardownListener, typeof(InputTeardownListenerComponent));
-        component.value = newValue;
-        ReplaceComponent(InputComponentsLookup.InputTeardownListener, component);
-    }
-
-    public void AddInputTeardownListener(IInputTeardownListener value) {
-        var listeners = hasInputTeardownListener ? inputTeardownListener.value : new List<IInputTeardownListener>();
-        listeners.Add(value);
-        ReplaceInputTeardownListener(listeners);
-    }
-
-    public void RemoveInputTeardownListener(IInputTeardownListener value, bool removeComponentWhenEmpty = true) {
-        var listeners = inputTeardownListener.value;
-        listeners.Remove(value);
-        if (removeComponentWhenEmpty && listeners.Count == 0) {
-            RemoveComponent(InputComponentsLookup.InputTeardownListener);
-        } else {
-            ReplaceInputTeardownListener(listeners);
-        }
-    }
 
     public bool isTeardown {
         get { return HasComponent(InputComponentsLookup.Teardown); }

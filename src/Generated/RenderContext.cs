@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Entitas;
 
 public static class RenderComponentsLookup {
@@ -29,11 +28,7 @@ public sealed partial class RenderMatcher {
         return matcher;
     }
 
-    public static readonly IMatcher<RenderEntity> Asset = Of(RenderComponentsLookup.Asset);
     public static readonly IMatcher<RenderEntity> Destroyed = Of(RenderComponentsLookup.Destroyed);
-    public static readonly IMatcher<RenderEntity> DestroyFrame = Of(RenderComponentsLookup.DestroyFrame);
-    public static readonly IMatcher<RenderEntity> RenderDestroyedListener = Of(RenderComponentsLookup.RenderDestroyedListener);
-    public static readonly IMatcher<RenderEntity> RenderTeardownListener = Of(RenderComponentsLookup.RenderTeardownListener);
     public static readonly IMatcher<RenderEntity> Teardown = Of(RenderComponentsLookup.Teardown);
 
     public static IAllOfMatcher<RenderEntity> AllOf(params IMatcher<RenderEntity>[] matchers) {
@@ -114,52 +109,8 @@ public sealed partial class RenderEntity : Entity, IAssetEntity, IDestroyedEntit
     public RenderDestroyedListenerComponent renderDestroyedListener { get { return (RenderDestroyedListenerComponent)GetComponent(RenderComponentsLookup.RenderDestroyedListener); } }
     public bool hasRenderDestroyedListener { get { return HasComponent(RenderComponentsLookup.RenderDestroyedListener); } }
 
-    public void ReplaceRenderDestroyedListener(List<IRenderDestroyedListener> newValue) {
-        var component = (RenderDestroyedListenerComponent)CreateComponent(RenderComponentsLookup.RenderDestroyedListener, typeof(RenderDestroyedListenerComponent));
-        component.value = newValue;
-        ReplaceComponent(RenderComponentsLookup.RenderDestroyedListener, component);
-    }
-
-    public void AddRenderDestroyedListener(IRenderDestroyedListener value) {
-        var listeners = hasRenderDestroyedListener ? renderDestroyedListener.value : new List<IRenderDestroyedListener>();
-        listeners.Add(value);
-        ReplaceRenderDestroyedListener(listeners);
-    }
-
-    public void RemoveRenderDestroyedListener(IRenderDestroyedListener value, bool removeComponentWhenEmpty = true) {
-        var listeners = renderDestroyedListener.value;
-        listeners.Remove(value);
-        if (removeComponentWhenEmpty && listeners.Count == 0) {
-            RemoveComponent(RenderComponentsLookup.RenderDestroyedListener);
-        } else {
-            ReplaceRenderDestroyedListener(listeners);
-        }
-    }
-
     public RenderTeardownListenerComponent renderTeardownListener { get { return (RenderTeardownListenerComponent)GetComponent(RenderComponentsLookup.RenderTeardownListener); } }
     public bool hasRenderTeardownListener { get { return HasComponent(RenderComponentsLookup.RenderTeardownListener); } }
-
-    public void ReplaceRenderTeardownListener(List<IRenderTeardownListener> newValue) {
-        var component = (RenderTeardownListenerComponent)CreateComponent(RenderComponentsLookup.RenderTeardownListener, typeof(RenderTeardownListenerComponent));
-        component.value = newValue;
-        ReplaceComponent(RenderComponentsLookup.RenderTeardownListener, component);
-    }
-
-    public void AddRenderTeardownListener(IRenderTeardownListener value) {
-        var listeners = hasRenderTeardownListener ? renderTeardownListener.value : new List<IRenderTeardownListener>();
-        listeners.Add(value);
-        ReplaceRenderTeardownListener(listeners);
-    }
-
-    public void RemoveRenderTeardownListener(IRenderTeardownListener value, bool removeComponentWhenEmpty = true) {
-        var listeners = renderTeardownListener.value;
-        listeners.Remove(value);
-        if (removeComponentWhenEmpty && listeners.Count == 0) {
-            RemoveComponent(RenderComponentsLookup.RenderTeardownListener);
-        } else {
-            ReplaceRenderTeardownListener(listeners);
-        }
-    }
 
     public bool isTeardown {
         get { return HasComponent(RenderComponentsLookup.Teardown); }
