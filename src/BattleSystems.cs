@@ -22,7 +22,7 @@ public class BattleSystems : Feature
         Add(new EffectTimerSystem(contexts));
         Add(new BattleStateSystem(contexts));
         Add(new CleanSystem(contexts));
-        // The generated event systems, the first commit's Teardown/Destroyed ones among them.
+        // The event systems of every [Event] component, Teardown and Destroyed among them.
         Add(new EventSystems(contexts));
         Add(new DestroySystem(contexts));
     }
