@@ -23,8 +23,6 @@ public partial class Contexts {
     public InputContext input { get; set; }
     public RenderContext render { get; set; }
 
-    public IContext[] allContexts { get { return new IContext[] { game, gameInfo, input, render }; } }
-
     public Contexts() {
         game = new GameContext();
         gameInfo = new GameInfoContext();
@@ -32,13 +30,6 @@ public partial class Contexts {
         render = new RenderContext();
 
         InitializeEntityIndices();
-    }
-
-    public void Reset() {
-        var contexts = allContexts;
-        for (int i = 0; i < contexts.Length; i++) {
-            contexts[i].Reset();
-        }
     }
 
     public const string ID = "ID";

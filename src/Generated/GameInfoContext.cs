@@ -29,14 +29,6 @@ public sealed partial class GameInfoMatcher {
 
     public static readonly IMatcher<GameInfoEntity> BattleState = Of(GameInfoComponentsLookup.BattleState);
     public static readonly IMatcher<GameInfoEntity> Teardown = Of(GameInfoComponentsLookup.Teardown);
-
-    public static IAllOfMatcher<GameInfoEntity> AllOf(params IMatcher<GameInfoEntity>[] matchers) {
-        return Matcher<GameInfoEntity>.AllOf(matchers);
-    }
-
-    public static IAnyOfMatcher<GameInfoEntity> AnyOf(params IMatcher<GameInfoEntity>[] matchers) {
-        return Matcher<GameInfoEntity>.AnyOf(matchers);
-    }
 }
 
 public sealed partial class GameInfoContext : Context<GameInfoEntity> {

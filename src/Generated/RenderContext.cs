@@ -30,14 +30,6 @@ public sealed partial class RenderMatcher {
 
     public static readonly IMatcher<RenderEntity> Destroyed = Of(RenderComponentsLookup.Destroyed);
     public static readonly IMatcher<RenderEntity> Teardown = Of(RenderComponentsLookup.Teardown);
-
-    public static IAllOfMatcher<RenderEntity> AllOf(params IMatcher<RenderEntity>[] matchers) {
-        return Matcher<RenderEntity>.AllOf(matchers);
-    }
-
-    public static IAnyOfMatcher<RenderEntity> AnyOf(params IMatcher<RenderEntity>[] matchers) {
-        return Matcher<RenderEntity>.AnyOf(matchers);
-    }
 }
 
 public sealed partial class RenderContext : Context<RenderEntity> {
