@@ -20,7 +20,6 @@ namespace UnityEngine
 
         public AndroidJavaClass(string className) { this.className = className; }
 
-        /// <summary>UnityPlayer.currentActivity is the SDK activity stand-in; any other field is null.</summary>
         public T GetStatic<T>(string fieldName)
         {
             if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")

@@ -5,7 +5,8 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Rewarded video and interstitial are always ready; a rewarded video sends
+    /// Rewarded video and interstitial are ready unless GAME_SDK_NO_VIDEO is set (as on a device
+    /// without fill); a rewarded video sends
     /// onRewardVideoADCompleted to the listener object on the next frame; no payment is ever made.
     /// Every other call prints one "[sdk] method args" line.
     /// </summary>
@@ -23,7 +24,6 @@ namespace UnityEngine
             {
                 case "isRewardVideo":
                 case "isRewardInterstitial":
-                    // With GAME_SDK_NO_VIDEO set no ad has loaded, as on a device without fill.
                     return Environment.GetEnvironmentVariable("GAME_SDK_NO_VIDEO") == null;
                 case "getPayConfig":
                     return "{\"inAppProductInfo\":[]}";

@@ -15,13 +15,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Transform parent)
         {
-            var srcRoot = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcRoot is null)
-            {
-                var copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            var srcRoot = (GameObject)original;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
             GameObject root;
@@ -36,9 +30,9 @@ namespace UnityEngine
                 Cloning = false;
             }
             root.name = srcRoot.name + "(Clone)";
-            if (!(parent is null)) root.transform.SetParent(parent, false);
+            if (!(parent is null)) root.transform.SetParent(parent);
             PlayerLoop.GoLive(root);
-            return (Object)map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
@@ -55,7 +49,7 @@ namespace UnityEngine
                 pairs.Add((c, nc));
             }
             foreach (var child in src.transform.children)
-                CloneTree(child.gameObject, map, pairs).transform.SetParent(go.transform, false);
+                CloneTree(child.gameObject, map, pairs).transform.SetParent(go.transform);
             return go;
         }
 
@@ -107,10 +101,5 @@ namespace UnityEngine
             CopyFields(v, copy, map, depth + 1);
             return copy;
         }
-    }
-
-    public partial class Object
-    {
-        internal Object ShallowCopy() => (Object)MemberwiseClone();
     }
 }

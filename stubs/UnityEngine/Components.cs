@@ -1,5 +1,5 @@
-// Stand-in for Unity's assets and plain components: TextAsset, Sprite, AudioClip, Camera, Canvas, ParticleSystem,
-// SpriteRenderer, Animation and Animator (they record what they are told; Animator sends prefab-described animation events).
+// Stand-in for Unity's assets and plain components: TextAsset, Sprite, Camera, Canvas, ParticleSystem,
+// SpriteRenderer, Animation and Animator (nothing is drawn or played; Animator sends prefab-described animation events).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,14 +14,11 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class AudioClip : Object { }
-
     public class Camera : Behaviour
     {
         [SerializeField] float m_OrthographicSize = 5;
 
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
-        /// <summary>The first enabled camera on an active object.</summary>
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled);
     }
 
@@ -42,7 +39,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [SerializeField] float duration = 5;
-        [NonSerialized] bool m_Playing;
 
         public struct MainModule
         {
@@ -52,25 +48,15 @@ namespace UnityEngine
         }
 
         public MainModule main => new MainModule(this);
-        public void Play() => Play(true);
-        public void Play(bool withChildren)
-        {
-            if (!withChildren) m_Playing = true;
-            else foreach (var p in GetComponentsInChildren<ParticleSystem>()) p.m_Playing = true;
-        }
+        public void Play() { }
+        public void Play(bool withChildren) { }
     }
 
     public class Animation : Behaviour
     {
-        [NonSerialized] string m_Playing;
-
-        public bool Play() => Play("default");
-        public bool Play(string animation)
-        {
-            m_Playing = animation;
-            return true;
-        }
-        public void Stop() => m_Playing = null;
+        public bool Play() => true;
+        public bool Play(string animation) => true;
+        public void Stop() { }
     }
 
     /// <summary>An animation event of a prefab description: when trigger is set, method is sent after delay seconds.</summary>
@@ -84,16 +70,14 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [SerializeField] internal List<AnimatorEvent> events = new List<AnimatorEvent>();
-        [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         static readonly List<(Animator animator, double at, string method)> pending = new List<(Animator, double, string)>();
 
         static Animator() => PlayerLoop.LateUpdate += Tick;
 
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
+        public void SetBool(string name, bool value) { }
+        public void SetInteger(string name, int value) { }
         public void SetTrigger(string name)
         {
-            parameters[name] = true;
             foreach (var e in events.Where(e => e.trigger == name))
                 pending.Add((this, Time.time + e.delay, e.method));
         }

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -43,7 +43,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>$GAME_DATA_DIR, else save/ under the current folder; made when missing.</summary>
         public static string persistentDataPath
         {
             get
@@ -55,7 +54,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One line on standard output, then logMessageReceived.</summary>
         internal static void Write(LogType type, string condition, string stackTrace)
         {
             string prefix = type == LogType.Log ? "" : type + ": ";
@@ -70,13 +68,11 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier => "00000000-stand-in-device";
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Stationary, Ended, Canceled }
 
     public struct Touch
     {
         public TouchPhase phase { get; set; }
-        public Vector2 position { get; set; }
-        public int fingerId { get; set; }
     }
 
     public static class Input

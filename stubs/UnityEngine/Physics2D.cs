@@ -14,9 +14,6 @@ namespace UnityEngine
     /// </summary>
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset;
-        public bool isTrigger;
-
         static int nextId;
         readonly int id = ++nextId;
         static readonly List<Collider2D> live = new List<Collider2D>();
@@ -51,7 +48,7 @@ namespace UnityEngine
 
         void OnDestroy() { live.Remove(this); }
 
-        /// <summary>Centre (offset applied), lossy scale and x axis of this collider in world space.</summary>
+        /// <summary>Centre, lossy scale and x axis of this collider in world space.</summary>
         internal Shape Frame(out float sx, out float sy)
         {
             sx = 1; sy = 1;
@@ -65,9 +62,8 @@ namespace UnityEngine
             float len = (float)Math.Sqrt(right.x * right.x + right.y * right.y);
             Shape s = new Shape { ux = len > 0 ? right.x / len : 1, uy = len > 0 ? right.y / len : 0 };
             Vector3 pos = transform.position;
-            float ox = offset.x * sx, oy = offset.y * sy;
-            s.cx = pos.x + ox * s.ux - oy * s.uy;
-            s.cy = pos.y + ox * s.uy + oy * s.ux;
+            s.cx = pos.x;
+            s.cy = pos.y;
             return s;
         }
 
@@ -111,10 +107,10 @@ namespace UnityEngine
         {
             // A handler earlier in this frame may have disabled or destroyed either collider.
             if (self == null || other == null || !live.Contains(self) || !live.Contains(other)) return;
-            self.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+            self.gameObject.SendMessage(message, other);
             Rigidbody2D body = self.attachedRigidbody;
             if (body != null && body.gameObject != self.gameObject)
-                body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+                body.gameObject.SendMessage(message, other);
         }
 
         static bool Overlap(Shape a, Shape b)

@@ -70,7 +70,6 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) RunFrame();
         }
 
-        /// <summary>OnApplicationPause(true), then OnApplicationQuit, to every live behaviour.</summary>
         public static void Quit()
         {
             var all = live.Where(c => c.awoken && !c.destroyed).ToArray();
@@ -145,7 +144,7 @@ namespace UnityEngine
                     c.destroyed = true;
                     c.gameObject.destroyed = true;
                 }
-                go.transform.SetParent(null, false);
+                go.transform.SetParent(null);
             }
             else if (o is Component c && !(o is Transform))
             {
@@ -197,7 +196,6 @@ namespace UnityEngine
             return cache[(type, name, arity)] = found;
         }
 
-        /// <summary>Calls target.name(arg) (or name() when withArg is false); an exception is logged.</summary>
         internal static object Send(object target, string name, object arg = null, bool withArg = false)
         {
             var m = Find(target.GetType(), name, withArg ? 1 : 0);
@@ -237,63 +235,43 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal bool done;
         internal int lastFrame;
         double scaledUntil = -1, realUntil = -1;
-        Coroutine waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
-        internal bool Ready =>
-            (waitFor == null || waitFor.done) && Time.scaledD >= scaledUntil - 1e-6 && Time.realD >= realUntil - 1e-6;
+        internal bool Ready => Time.scaledD >= scaledUntil - 1e-6 && Time.realD >= realUntil - 1e-6;
 
         internal void Step()
         {
-            waitFor = null;
             scaledUntil = realUntil = -1;
-            while (!done)
+            bool moved;
+            try
             {
-                var top = stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    done = true;
-                    return;
-                }
-                if (!moved)
-                {
-                    stack.Pop();
-                    if (stack.Count == 0) done = true;
-                    continue;
-                }
-                switch (top.Current)
-                {
-                    case WaitForSeconds w: scaledUntil = Time.scaledD + w.seconds; return;
-                    case WaitForSecondsRealtime w: realUntil = Time.realD + w.seconds; return;
-                    case Coroutine c: waitFor = c; return;
-                    case IEnumerator e: stack.Push(e); continue;
-                    default: return;
-                }
+                moved = routine.MoveNext();
             }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                done = true;
+                return;
+            }
+            if (!moved) done = true;
+            else if (routine.Current is WaitForSeconds w) scaledUntil = Time.scaledD + w.seconds;
+            else if (routine.Current is WaitForSecondsRealtime r) realUntil = Time.realD + r.seconds;
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -305,5 +283,5 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 }

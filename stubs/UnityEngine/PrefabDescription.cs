@@ -101,7 +101,7 @@ namespace UnityEngine
                 if (next is null)
                 {
                     next = new GameObject(part).transform;
-                    next.SetParent(t, false);
+                    next.SetParent(t);
                 }
                 t = next;
             }
@@ -168,7 +168,7 @@ namespace UnityEngine
                     for (int i = 0, n = int.Parse(value.Substring(1)); i < n; i++)
                     {
                         var child = new GameObject(name + i);
-                        child.transform.SetParent(node.transform, false);
+                        child.transform.SetParent(node.transform);
                         items.Add(Reference(elem, child));
                     }
                 else if (value.Length > 0)
@@ -187,18 +187,15 @@ namespace UnityEngine
                 return Reference(type, Node(root, value.Substring(1)));
             if (type == typeof(string)) return value;
             if (type == typeof(Sprite)) return new Sprite { name = value };
-            if (type.IsEnum) return Enum.Parse(type, value, true);
-            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
+            if (type == typeof(Vector2) || type == typeof(Vector3))
             {
                 var n = value.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
                 if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
-                if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
-                return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
+                return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
             }
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>The object itself for a GameObject type, else its component of that type (added when missing).</summary>
         static object Reference(Type type, GameObject go)
         {
             if (type == typeof(GameObject)) return go;
@@ -220,7 +217,7 @@ namespace UnityEngine
                     if (!isGo && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (!(f.GetValue(c) is null) || f.IsDefined(typeof(HideInInspector), true)) continue;
                     var child = new GameObject(f.Name);
-                    child.transform.SetParent(c.transform, false);
+                    child.transform.SetParent(c.transform);
                     var value = Reference(type, child);
                     f.SetValue(c, value);
                     if (value is Component added && !(value is Transform)) queue.Enqueue((added, depth + 1));

@@ -12,31 +12,20 @@ namespace UnityEngine
         [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
         [SerializeField] Vector3 m_LocalScale = Vector3.one;
 
-        public Transform transform => this;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public Transform root => m_Parent is null ? this : m_Parent.root;
 
-        public Transform parent
-        {
-            get => m_Parent;
-            set => SetParent(value);
-        }
+        public Transform parent => m_Parent;
 
-        public void SetParent(Transform value, bool worldPositionStays = true)
+        /// <summary>Keeps the local placement (Unity's worldPositionStays false).</summary>
+        internal void SetParent(Transform value)
         {
             if (ReferenceEquals(value, m_Parent)) return;
-            Vector3 pos = position;
-            Quaternion rot = rotation;
             bool was = gameObject.activeInHierarchy;
             m_Parent?.children.Remove(this);
             m_Parent = value;
             value?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-            }
             if (gameObject.inScene && was != gameObject.activeInHierarchy) PlayerLoop.Refresh(gameObject);
         }
 

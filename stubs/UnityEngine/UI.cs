@@ -88,7 +88,7 @@ namespace UnityEngine.UI
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         /// <summary>The player clicks with onClick.Invoke() after checking interactable.</summary>
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick => m_OnClick;
     }
 
     public class Slider : Selectable
@@ -102,6 +102,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] RectTransform m_Content;
 
-        public RectTransform content { get => m_Content; set => m_Content = value; }
+        public RectTransform content => m_Content;
     }
 }
