@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using TMPro;
 using Game;
+using static Game.Logic;
 using GameFramework.Resource;
 using UnityGameFramework.Runtime;
 using GameEntry = Game.GameEntry;
@@ -101,7 +102,7 @@ namespace Runner
             }
             else
             {
-                isUnlock = Logic.GameLevel.IsUnlockChapter(chapterId);
+                isUnlock = GameLevel.IsUnlockChapter(chapterId);
             }
 
             if (isUnlock)
