@@ -1,5 +1,6 @@
 // Stand-in for Unity's assets and plain components: TextAsset, Sprite, Camera, Canvas, ParticleSystem,
-// SpriteRenderer, Animation and Animator (nothing is drawn or played; Animator sends prefab-described animation events).
+// SpriteRenderer, Animation and Animator (nothing is drawn; Animation and Animator record what they are told, and
+// Animator sends prefab-described animation events).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,9 +55,15 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool Play() => true;
-        public bool Play(string animation) => true;
-        public void Stop() { }
+        [NonSerialized] string m_Playing;
+
+        public bool Play() => Play("default");
+        public bool Play(string animation)
+        {
+            m_Playing = animation;
+            return true;
+        }
+        public void Stop() => m_Playing = null;
     }
 
     /// <summary>An animation event of a prefab description: when trigger is set, method is sent after delay seconds.</summary>
@@ -70,14 +77,16 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [SerializeField] internal List<AnimatorEvent> events = new List<AnimatorEvent>();
+        [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         static readonly List<(Animator animator, double at, string method)> pending = new List<(Animator, double, string)>();
 
         static Animator() => PlayerLoop.LateUpdate += Tick;
 
-        public void SetBool(string name, bool value) { }
-        public void SetInteger(string name, int value) { }
+        public void SetBool(string name, bool value) => parameters[name] = value;
+        public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetTrigger(string name)
         {
+            parameters[name] = true;
             foreach (var e in events.Where(e => e.trigger == name))
                 pending.Add((this, Time.time + e.delay, e.method));
         }

@@ -178,7 +178,7 @@ public class BattleScreenTests
         string tip = After(output, "U_SuccessUI/mVideoButton");
         Assert.Contains("form U_TipMessageUI\n  text U_TipMessageUI/mTipText \"The video is not ready yet\"", tip);
         Assert.DoesNotContain("[sdk] showRewardAd", tip);
-        Assert.Equal(1, Regex.Matches(tip, "form U_TipMessageUI").Count);
+        Assert.Single(Regex.Matches(tip, "form U_TipMessageUI"));
         Assert.Contains("text U_SuccessUI/mStarText \"10\"", tip.Substring(tip.LastIndexOf("form U_SuccessUI")));
         Directory.Delete(dir, true);
     }
