@@ -14,10 +14,6 @@ namespace BravoNix
         Action<GameObject, int> onRefresh;
         readonly List<GameObject> cells = new List<GameObject>();
         int count;
-        int page = 1;
-
-        /// <summary>The 1-based page last asked for.</summary>
-        public int PageIndex { get { return page; } }
 
         public void Init(int count, Action<GameObject, int> onRefresh, object userData)
         {
@@ -41,11 +37,9 @@ namespace BravoNix
             }
         }
 
-        /// <summary>Pages are 1-based and clamped to the list. Moving lays the cells out again, each refreshed with its index
-        /// (disposed cells are rebuilt).</summary>
+        /// <summary>Moving to a page lays the cells out again, each refreshed with its index (disposed cells are rebuilt).</summary>
         public void SetToPageIndex(int index)
         {
-            page = Math.Max(1, Math.Min(index, count));
             if (cells.Count == 0)
             {
                 ShowList(count);

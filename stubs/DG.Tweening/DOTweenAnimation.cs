@@ -1,5 +1,4 @@
-// Stand-in for DOTween's DOTweenAnimation component: plays nothing, records what it was told.
-using System.Collections.Generic;
+// Stand-in for DOTween's DOTweenAnimation component: plays nothing.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -7,14 +6,11 @@ namespace DG.Tweening
     public class DOTweenAnimation : MonoBehaviour
     {
         public float duration = 1;
-        public string id = "";
-        /// <summary>Ids played or restarted, in order ("" for DORestart).</summary>
-        public readonly List<string> played = new List<string>();
 
-        public void DORestart() { played.Add(""); }
+        public void DORestart() { }
 
-        public void DORestartById(string id) { played.Add(id); }
+        public void DORestartById(string id) { }
 
-        public void DOPlayById(string id) { played.Add(id); }
+        public void DOPlayById(string id) { }
     }
 }

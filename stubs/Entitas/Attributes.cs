@@ -6,8 +6,7 @@ namespace Entitas.CodeGeneration.Attributes
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = true)]
     public class ContextAttribute : Attribute
     {
-        public readonly string contextName;
-        public ContextAttribute(string contextName) { this.contextName = contextName; }
+        public ContextAttribute(string contextName) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -18,8 +17,7 @@ namespace Entitas.CodeGeneration.Attributes
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class EventAttribute : Attribute
     {
-        public readonly EventTarget eventTarget;
-        public EventAttribute(EventTarget eventTarget) { this.eventTarget = eventTarget; }
+        public EventAttribute(EventTarget eventTarget) { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]

@@ -7,20 +7,11 @@ namespace Entitas
 {
     public interface IContext
     {
-        int totalComponents { get; }
-        int count { get; }
-        ContextInfo contextInfo { get; }
-        void DestroyAllEntities();
         void Reset();
-        void AddEntityIndex(IEntityIndex entityIndex);
-        IEntityIndex GetEntityIndex(string name);
     }
 
     public interface IContext<TEntity> : IContext where TEntity : class, IEntity
     {
-        TEntity CreateEntity();
-        TEntity[] GetEntities();
-        bool HasEntity(TEntity entity);
         IGroup<TEntity> GetGroup(IMatcher<TEntity> matcher);
     }
 
@@ -47,10 +38,6 @@ namespace Entitas
             _componentPools = new Stack<IComponent>[totalComponents];
             _groupsForIndex = new List<Group<TEntity>>[totalComponents];
         }
-
-        public int totalComponents { get { return _totalComponents; } }
-        public int count { get { return _entities.Count; } }
-        public ContextInfo contextInfo { get { return _contextInfo; } }
 
         public TEntity CreateEntity()
         {
@@ -80,11 +67,6 @@ namespace Entitas
             if (groups == null) return;
             foreach (var group in groups.ToArray())
                 group.UpdateEntity(entity, index, previous, component);
-        }
-
-        public bool HasEntity(TEntity entity)
-        {
-            return _entities.Contains(entity);
         }
 
         public TEntity[] GetEntities()
@@ -138,19 +120,12 @@ namespace Entitas
         public override string ToString() { return _contextInfo.name; }
     }
 
-    public enum GroupEvent { Added, Removed, AddedOrRemoved }
-
     public delegate void GroupChanged<TEntity>(IGroup<TEntity> group, TEntity entity, int index, IComponent component) where TEntity : class, IEntity;
-    public delegate void GroupUpdated<TEntity>(IGroup<TEntity> group, TEntity entity, int index, IComponent previousComponent, IComponent newComponent) where TEntity : class, IEntity;
 
     public interface IGroup<TEntity> : IEnumerable<TEntity> where TEntity : class, IEntity
     {
         event GroupChanged<TEntity> OnEntityAdded;
         event GroupChanged<TEntity> OnEntityRemoved;
-        event GroupUpdated<TEntity> OnEntityUpdated;
-        int count { get; }
-        IMatcher<TEntity> matcher { get; }
-        bool ContainsEntity(TEntity entity);
         TEntity[] GetEntities();
         List<TEntity> GetEntities(List<TEntity> buffer);
         TEntity GetSingleEntity();
@@ -161,7 +136,6 @@ namespace Entitas
     {
         public event GroupChanged<TEntity> OnEntityAdded;
         public event GroupChanged<TEntity> OnEntityRemoved;
-        public event GroupUpdated<TEntity> OnEntityUpdated;
 
         readonly IMatcher<TEntity> _matcher;
         readonly List<TEntity> _entities = new List<TEntity>();
@@ -169,9 +143,6 @@ namespace Entitas
         TEntity[] _cache;
 
         public Group(IMatcher<TEntity> matcher) { _matcher = matcher; }
-
-        public int count { get { return _entities.Count; } }
-        public IMatcher<TEntity> matcher { get { return _matcher; } }
 
         public void HandleEntitySilently(TEntity entity)
         {
@@ -191,14 +162,13 @@ namespace Entitas
             }
         }
 
-        /// <summary>A replaced component of a member is reported as removed, added again, and updated.</summary>
+        /// <summary>A replaced component of a member is reported as removed, then added again.</summary>
         public void UpdateEntity(TEntity entity, int index, IComponent previousComponent, IComponent newComponent)
         {
             if (_set.Contains(entity))
             {
                 OnEntityRemoved?.Invoke(this, entity, index, previousComponent);
                 OnEntityAdded?.Invoke(this, entity, index, newComponent);
-                OnEntityUpdated?.Invoke(this, entity, index, previousComponent, newComponent);
             }
             else
             {
@@ -221,8 +191,6 @@ namespace Entitas
             _cache = null;
             return true;
         }
-
-        public bool ContainsEntity(TEntity entity) { return _set.Contains(entity); }
 
         public TEntity[] GetEntities()
         {

@@ -11,12 +11,7 @@ namespace Entitas
 
     public interface IEntity
     {
-        int creationIndex { get; }
-        bool isEnabled { get; }
-        int totalComponents { get; }
         bool HasComponent(int index);
-        IComponent GetComponent(int index);
-        int[] GetComponentIndices();
         void Destroy();
     }
 
@@ -47,8 +42,6 @@ namespace Entitas
 
         public int creationIndex { get; private set; }
         public bool isEnabled { get; private set; }
-        public int totalComponents { get { return _components.Length; } }
-        public ContextInfo contextInfo { get { return _contextInfo; } }
 
         public void Initialize(int creationIndex, int totalComponents, Stack<IComponent>[] componentPools, ContextInfo contextInfo)
         {
@@ -138,12 +131,6 @@ namespace Entitas
         {
             var pool = GetComponentPool(index);
             return pool.Count > 0 ? pool.Pop() : (IComponent)Activator.CreateInstance(type);
-        }
-
-        public T CreateComponent<T>(int index) where T : new()
-        {
-            var pool = GetComponentPool(index);
-            return pool.Count > 0 ? (T)pool.Pop() : new T();
         }
 
         public void RemoveAllComponents()

@@ -7,14 +7,12 @@ namespace Entitas.Unity
     public class EntityLink : MonoBehaviour
     {
         public IEntity entity { get; private set; }
-        public IContext context { get; private set; }
 
         public void Link(IEntity entity, IContext context)
         {
             if (this.entity != null)
                 throw new InvalidOperationException(name + " is already linked to " + this.entity);
             this.entity = entity;
-            this.context = context;
         }
 
         public void Unlink()
@@ -22,7 +20,6 @@ namespace Entitas.Unity
             if (entity == null)
                 throw new InvalidOperationException(name + " is not linked");
             entity = null;
-            context = null;
         }
     }
 
@@ -43,7 +40,6 @@ namespace Entitas.Unity
             UnityEngine.Object.Destroy(link);
         }
 
-        /// <summary>The object's EntityLink, or null when it was never linked.</summary>
         public static EntityLink GetEntityLink(this GameObject gameObject)
         {
             return gameObject.GetComponent<EntityLink>();

@@ -11,40 +11,20 @@ namespace Entitas
         bool Matches(TEntity entity);
     }
 
-    public interface ICompoundMatcher<TEntity> : IMatcher<TEntity> where TEntity : class, IEntity
-    {
-        int[] allOfIndices { get; }
-        int[] anyOfIndices { get; }
-        int[] noneOfIndices { get; }
-    }
+    public interface IAnyOfMatcher<TEntity> : IMatcher<TEntity> where TEntity : class, IEntity { }
 
-    public interface INoneOfMatcher<TEntity> : ICompoundMatcher<TEntity> where TEntity : class, IEntity { }
-
-    public interface IAnyOfMatcher<TEntity> : INoneOfMatcher<TEntity> where TEntity : class, IEntity
-    {
-        INoneOfMatcher<TEntity> NoneOf(params int[] indices);
-        INoneOfMatcher<TEntity> NoneOf(params IMatcher<TEntity>[] matchers);
-    }
-
-    public interface IAllOfMatcher<TEntity> : IAnyOfMatcher<TEntity> where TEntity : class, IEntity
-    {
-        IAnyOfMatcher<TEntity> AnyOf(params int[] indices);
-        IAnyOfMatcher<TEntity> AnyOf(params IMatcher<TEntity>[] matchers);
-    }
+    public interface IAllOfMatcher<TEntity> : IAnyOfMatcher<TEntity> where TEntity : class, IEntity { }
 
     public class Matcher<TEntity> : IAllOfMatcher<TEntity> where TEntity : class, IEntity
     {
-        int[] _allOf = new int[0], _anyOf = new int[0], _noneOf = new int[0];
+        int[] _allOf = new int[0], _anyOf = new int[0];
         int[] _indices;
 
         public string[] componentNames { get; set; }
-        public int[] allOfIndices { get { return _allOf; } }
-        public int[] anyOfIndices { get { return _anyOf; } }
-        public int[] noneOfIndices { get { return _noneOf; } }
 
         public int[] indices
         {
-            get { return _indices ?? (_indices = _allOf.Concat(_anyOf).Concat(_noneOf).Distinct().OrderBy(i => i).ToArray()); }
+            get { return _indices ?? (_indices = _allOf.Concat(_anyOf).Distinct().OrderBy(i => i).ToArray()); }
         }
 
         static int[] Merge(IMatcher<TEntity>[] matchers)
@@ -84,37 +64,16 @@ namespace Entitas
             return new Matcher<TEntity> { _anyOf = Merge(matchers), componentNames = NamesOf(matchers) };
         }
 
-        IAnyOfMatcher<TEntity> IAllOfMatcher<TEntity>.AnyOf(params int[] indices)
-        {
-            _anyOf = Sorted(indices); _indices = null; return this;
-        }
-
-        IAnyOfMatcher<TEntity> IAllOfMatcher<TEntity>.AnyOf(params IMatcher<TEntity>[] matchers)
-        {
-            _anyOf = Merge(matchers); _indices = null; return this;
-        }
-
-        public INoneOfMatcher<TEntity> NoneOf(params int[] indices)
-        {
-            _noneOf = Sorted(indices); _indices = null; return this;
-        }
-
-        public INoneOfMatcher<TEntity> NoneOf(params IMatcher<TEntity>[] matchers)
-        {
-            _noneOf = Merge(matchers); _indices = null; return this;
-        }
-
         public bool Matches(TEntity entity)
         {
             return _allOf.All(entity.HasComponent)
-                && (_anyOf.Length == 0 || _anyOf.Any(entity.HasComponent))
-                && !_noneOf.Any(entity.HasComponent);
+                && (_anyOf.Length == 0 || _anyOf.Any(entity.HasComponent));
         }
 
         public override bool Equals(object obj)
         {
             var m = obj as Matcher<TEntity>;
-            return m != null && _allOf.SequenceEqual(m._allOf) && _anyOf.SequenceEqual(m._anyOf) && _noneOf.SequenceEqual(m._noneOf);
+            return m != null && _allOf.SequenceEqual(m._allOf) && _anyOf.SequenceEqual(m._anyOf);
         }
 
         public override int GetHashCode()
@@ -122,7 +81,6 @@ namespace Entitas
             int hash = 17;
             foreach (var i in _allOf) hash = hash * 31 + i;
             foreach (var i in _anyOf) hash = hash * 37 + i;
-            foreach (var i in _noneOf) hash = hash * 41 + i;
             return hash;
         }
 
@@ -136,27 +94,13 @@ namespace Entitas
             var parts = new List<string>();
             if (_allOf.Length > 0) parts.Add("AllOf(" + Names(_allOf) + ")");
             if (_anyOf.Length > 0) parts.Add("AnyOf(" + Names(_anyOf) + ")");
-            if (_noneOf.Length > 0) parts.Add("NoneOf(" + Names(_noneOf) + ")");
             return string.Join(".", parts);
-        }
-    }
-
-    public struct TriggerOnEvent<TEntity> where TEntity : class, IEntity
-    {
-        public readonly IMatcher<TEntity> matcher;
-        public readonly GroupEvent groupEvent;
-
-        public TriggerOnEvent(IMatcher<TEntity> matcher, GroupEvent groupEvent)
-        {
-            this.matcher = matcher;
-            this.groupEvent = groupEvent;
         }
     }
 
     public interface ICollector
     {
         int count { get; }
-        void Activate();
         void Deactivate();
         void ClearCollectedEntities();
     }
@@ -166,43 +110,25 @@ namespace Entitas
         IEnumerable<TEntity> collectedEntities { get; }
     }
 
-    /// <summary>Collects, once each, the entities that entered (or left) its groups since the last clear.</summary>
+    /// <summary>Collects, once each, the entities that entered its group since the last clear.</summary>
     public class Collector<TEntity> : ICollector<TEntity> where TEntity : class, IEntity
     {
-        readonly IGroup<TEntity>[] _groups;
-        readonly GroupEvent[] _groupEvents;
+        readonly IGroup<TEntity> _group;
         readonly List<TEntity> _collected = new List<TEntity>();
         readonly HashSet<TEntity> _set = new HashSet<TEntity>();
 
-        public Collector(IGroup<TEntity> group, GroupEvent groupEvent) : this(new[] { group }, new[] { groupEvent }) { }
-
-        public Collector(IGroup<TEntity>[] groups, GroupEvent[] groupEvents)
+        public Collector(IGroup<TEntity> group)
         {
-            _groups = groups;
-            _groupEvents = groupEvents;
-            Activate();
+            _group = group;
+            _group.OnEntityAdded += Collect;
         }
 
         public int count { get { return _collected.Count; } }
         public IEnumerable<TEntity> collectedEntities { get { return _collected; } }
 
-        public void Activate()
-        {
-            for (int i = 0; i < _groups.Length; i++)
-            {
-                var ev = _groupEvents[i];
-                if (ev != GroupEvent.Removed) { _groups[i].OnEntityAdded -= Collect; _groups[i].OnEntityAdded += Collect; }
-                if (ev != GroupEvent.Added) { _groups[i].OnEntityRemoved -= Collect; _groups[i].OnEntityRemoved += Collect; }
-            }
-        }
-
         public void Deactivate()
         {
-            foreach (var group in _groups)
-            {
-                group.OnEntityAdded -= Collect;
-                group.OnEntityRemoved -= Collect;
-            }
+            _group.OnEntityAdded -= Collect;
             ClearCollectedEntities();
         }
 
@@ -222,35 +148,13 @@ namespace Entitas
     {
         public static ICollector<TEntity> CreateCollector<TEntity>(this IContext<TEntity> context, IMatcher<TEntity> matcher) where TEntity : class, IEntity
         {
-            return context.CreateCollector(new TriggerOnEvent<TEntity>(matcher, GroupEvent.Added));
-        }
-
-        public static ICollector<TEntity> CreateCollector<TEntity>(this IContext<TEntity> context, params TriggerOnEvent<TEntity>[] triggers) where TEntity : class, IEntity
-        {
-            return new Collector<TEntity>(triggers.Select(t => context.GetGroup(t.matcher)).ToArray(), triggers.Select(t => t.groupEvent).ToArray());
-        }
-
-        public static TriggerOnEvent<TEntity> Added<TEntity>(this IMatcher<TEntity> matcher) where TEntity : class, IEntity
-        {
-            return new TriggerOnEvent<TEntity>(matcher, GroupEvent.Added);
-        }
-
-        public static TriggerOnEvent<TEntity> Removed<TEntity>(this IMatcher<TEntity> matcher) where TEntity : class, IEntity
-        {
-            return new TriggerOnEvent<TEntity>(matcher, GroupEvent.Removed);
-        }
-
-        public static TriggerOnEvent<TEntity> AddedOrRemoved<TEntity>(this IMatcher<TEntity> matcher) where TEntity : class, IEntity
-        {
-            return new TriggerOnEvent<TEntity>(matcher, GroupEvent.AddedOrRemoved);
+            return new Collector<TEntity>(context.GetGroup(matcher));
         }
     }
 
     public interface IEntityIndex
     {
         string name { get; }
-        void Activate();
-        void Deactivate();
     }
 
     /// <summary>One entity per key, kept up to date from a group; a second entity with a taken key throws.</summary>
@@ -266,25 +170,13 @@ namespace Entitas
             _name = name;
             _group = group;
             _getKey = getKey;
-            Activate();
-        }
-
-        public string name { get { return _name; } }
-
-        public void Activate()
-        {
             _group.OnEntityAdded += OnAdded;
             _group.OnEntityRemoved += OnRemoved;
             foreach (var entity in _group.GetEntities())
                 OnAdded(_group, entity, -1, null);
         }
 
-        public void Deactivate()
-        {
-            _group.OnEntityAdded -= OnAdded;
-            _group.OnEntityRemoved -= OnRemoved;
-            _index.Clear();
-        }
+        public string name { get { return _name; } }
 
         void OnAdded(IGroup<TEntity> group, TEntity entity, int index, IComponent component)
         {
@@ -298,8 +190,6 @@ namespace Entitas
         {
             _index.Remove(_getKey(entity, component));
         }
-
-        public bool HasEntity(TKey key) { return _index.ContainsKey(key); }
 
         public TEntity GetEntity(TKey key)
         {

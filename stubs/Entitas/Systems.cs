@@ -11,9 +11,7 @@ namespace Entitas
 
     public interface IReactiveSystem : IExecuteSystem
     {
-        void Activate();
         void Deactivate();
-        void Clear();
     }
 
     /// <summary>Runs Execute(list) on the entities its collector gathered since last time, once each, if any pass Filter.</summary>
@@ -27,18 +25,11 @@ namespace Entitas
             _collector = GetTrigger(context);
         }
 
-        protected ReactiveSystem(ICollector<TEntity> collector)
-        {
-            _collector = collector;
-        }
-
         protected abstract ICollector<TEntity> GetTrigger(IContext<TEntity> context);
         protected abstract bool Filter(TEntity entity);
         protected abstract void Execute(List<TEntity> entities);
 
-        public void Activate() { _collector.Activate(); }
         public void Deactivate() { _collector.Deactivate(); }
-        public void Clear() { _collector.ClearCollectedEntities(); }
 
         public void Execute()
         {
@@ -78,30 +69,12 @@ namespace Entitas
         public virtual void Cleanup() { foreach (var s in _cleanupSystems) s.Cleanup(); }
         public virtual void TearDown() { foreach (var s in _tearDownSystems) s.TearDown(); }
 
-        public void ActivateReactiveSystems()
-        {
-            foreach (var s in _executeSystems)
-            {
-                if (s is IReactiveSystem r) r.Activate();
-                if (s is Systems nested) nested.ActivateReactiveSystems();
-            }
-        }
-
         public void DeactivateReactiveSystems()
         {
             foreach (var s in _executeSystems)
             {
                 if (s is IReactiveSystem r) r.Deactivate();
                 if (s is Systems nested) nested.DeactivateReactiveSystems();
-            }
-        }
-
-        public void ClearReactiveSystems()
-        {
-            foreach (var s in _executeSystems)
-            {
-                if (s is IReactiveSystem r) r.Clear();
-                if (s is Systems nested) nested.ClearReactiveSystems();
             }
         }
     }

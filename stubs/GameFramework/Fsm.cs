@@ -53,10 +53,7 @@ namespace GameFramework.Fsm
 
         public void Update(float elapseSeconds, float realElapseSeconds)
         {
-            if (CurrentState != null)
-            {
-                CurrentState.OnUpdate(this, elapseSeconds, realElapseSeconds);
-            }
+            CurrentState.OnUpdate(this, elapseSeconds, realElapseSeconds);
         }
 
         // The target's OnEnter may change state again: current is set before it runs, never after.

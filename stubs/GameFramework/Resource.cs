@@ -5,8 +5,6 @@ namespace GameFramework.Resource
     {
         Success,
         NotExist,
-        NotReady,
-        DependencyError,
         TypeError,
         AssetError
     }

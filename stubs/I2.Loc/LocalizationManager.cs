@@ -15,7 +15,6 @@ namespace I2.Loc
         internal static readonly List<Localize> Localizes = new List<Localize>();
         internal static readonly List<LocalizationParamsManager> ParamManagers = new List<LocalizationParamsManager>();
 
-        /// <summary>Setting it re-localizes every enabled Localize.</summary>
         public static string CurrentLanguage
         {
             get { return current; }
@@ -32,10 +31,10 @@ namespace I2.Loc
             return row[column];
         }
 
-        public static void LocalizeAll(bool Force = false)
+        public static void LocalizeAll()
         {
             foreach (Localize localize in Localizes.ToArray())
-                if (localize != null) localize.OnLocalize(Force);
+                if (localize != null) localize.OnLocalize();
         }
 
         /// <summary>A parameter's value: from a manager on the object first, then from any other.</summary>

@@ -20,11 +20,10 @@ namespace I2.Loc
             return values.TryGetValue(Param, out string value) ? value : null;
         }
 
-        /// <summary>With localize true every enabled Localize is refreshed.</summary>
-        public void SetParameterValue(string ParamName, string ParamValue, bool localize = true)
+        public void SetParameterValue(string ParamName, string ParamValue)
         {
             values[ParamName] = ParamValue;
-            if (localize) LocalizationManager.LocalizeAll(true);
+            LocalizationManager.LocalizeAll();
         }
     }
 }

@@ -8,11 +8,10 @@ namespace I2.Loc
     {
         public string mTerm;
 
-        /// <summary>Setting the term localizes at once.</summary>
         public string Term
         {
             get { return mTerm; }
-            set { mTerm = value; OnLocalize(true); }
+            set { mTerm = value; OnLocalize(); }
         }
 
         void OnEnable()
@@ -27,7 +26,7 @@ namespace I2.Loc
         /// Sets the TextMeshProUGUI (else the Text) on this object to the translation, the term itself
         /// when it has none, with each {[name]} replaced by that parameter's value where one is set.
         /// </summary>
-        public void OnLocalize(bool Force = false)
+        public void OnLocalize()
         {
             if (string.IsNullOrEmpty(mTerm)) return;
             string text = LocalizationManager.GetTranslation(mTerm) ?? mTerm;

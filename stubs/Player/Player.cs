@@ -20,7 +20,7 @@ public static class Player
         while ((line = Console.ReadLine()) != null)
         {
             string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#"))
+            if (words.Length == 0)
             {
                 continue;
             }

@@ -45,10 +45,5 @@ namespace UniRx
         {
             m_Changes.OnCompleted();
         }
-
-        public override string ToString()
-        {
-            return m_Value == null ? "(null)" : m_Value.ToString();
-        }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UniRx
 {
-    public class Subject<T> : IObservable<T>, IObserver<T>, IDisposable
+    public class Subject<T> : IObservable<T>
     {
         private readonly List<IObserver<T>> m_Observers = new List<IObserver<T>>();
 
@@ -13,14 +13,6 @@ namespace UniRx
             foreach (IObserver<T> observer in m_Observers.ToArray())
             {
                 observer.OnNext(value);
-            }
-        }
-
-        public void OnError(Exception error)
-        {
-            foreach (IObserver<T> observer in m_Observers.ToArray())
-            {
-                observer.OnError(error);
             }
         }
 
@@ -33,15 +25,10 @@ namespace UniRx
             m_Observers.Clear();
         }
 
-        public virtual IDisposable Subscribe(IObserver<T> observer)
+        public IDisposable Subscribe(IObserver<T> observer)
         {
             m_Observers.Add(observer);
             return new Subscription(() => m_Observers.Remove(observer));
-        }
-
-        public void Dispose()
-        {
-            m_Observers.Clear();
         }
     }
 

@@ -1,7 +1,6 @@
 // Stand-in for UniRx's extension methods Subscribe(Action<T>), AddTo and BindToOnClick. They sit in
 // the global namespace: some game files call them without "using UniRx;".
 using System;
-using System.Collections.Generic;
 using UniRx;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -13,7 +12,7 @@ public static class UniRxExtensions
         return source.Subscribe(new ActionObserver<T>(onNext));
     }
 
-    public static T AddTo<T>(this T disposable, ICollection<IDisposable> container) where T : IDisposable
+    public static T AddTo<T>(this T disposable, CompositeDisposable container) where T : IDisposable
     {
         container.Add(disposable);
         return disposable;

@@ -39,12 +39,11 @@ namespace UnityGameFramework.Runtime
                         return;
                     }
                     m_DataTables[typeof(T)] = dataTable;
-                    GameEntry.GetComponent<EventComponent>().Fire(this, new LoadDataTableSuccessEventArgs(dataTableName, dataTableAssetName, userData));
+                    GameEntry.GetComponent<EventComponent>().Fire(this, new LoadDataTableSuccessEventArgs(dataTableName, userData));
                 },
                 (assetName, status, errorMessage, data) => Fail(dataTableName, dataTableAssetName, errorMessage, userData)));
         }
 
-        /// <summary>The table of rows of type T, or null when none is loaded.</summary>
         public IDataTable<T> GetDataTable<T>() where T : IDataRow
         {
             object dataTable;

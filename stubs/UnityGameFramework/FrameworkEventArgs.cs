@@ -1,5 +1,5 @@
 // Stand-in for UnityGameFramework.Runtime's own event args (UI form open, data table, config and
-// dictionary loading). Config and dictionary events exist for subscribers; nothing loads dictionaries.
+// dictionary loading). Nothing loads dictionaries: their events exist for subscribers only.
 using GameFramework.Event;
 
 namespace UnityGameFramework.Runtime
@@ -32,12 +32,9 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(OpenUIFormFailureEventArgs).GetHashCode();
 
-        internal OpenUIFormFailureEventArgs(int serialId, string uiFormAssetName, string errorMessage, object userData)
+        internal OpenUIFormFailureEventArgs(string errorMessage)
         {
-            SerialId = serialId;
-            UIFormAssetName = uiFormAssetName;
             ErrorMessage = errorMessage;
-            UserData = userData;
         }
 
         public override int Id
@@ -45,13 +42,7 @@ namespace UnityGameFramework.Runtime
             get { return EventId; }
         }
 
-        public int SerialId { get; private set; }
-
-        public string UIFormAssetName { get; private set; }
-
         public string ErrorMessage { get; private set; }
-
-        public object UserData { get; private set; }
 
         public override void Clear()
         {
@@ -62,10 +53,9 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(LoadDataTableSuccessEventArgs).GetHashCode();
 
-        internal LoadDataTableSuccessEventArgs(string dataTableName, string dataTableAssetName, object userData)
+        internal LoadDataTableSuccessEventArgs(string dataTableName, object userData)
         {
             DataTableName = dataTableName;
-            DataTableAssetName = dataTableAssetName;
             UserData = userData;
         }
 
@@ -75,8 +65,6 @@ namespace UnityGameFramework.Runtime
         }
 
         public string DataTableName { get; private set; }
-
-        public string DataTableAssetName { get; private set; }
 
         public object UserData { get; private set; }
 
@@ -119,10 +107,9 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(LoadConfigSuccessEventArgs).GetHashCode();
 
-        internal LoadConfigSuccessEventArgs(string configName, string configAssetName, object userData)
+        internal LoadConfigSuccessEventArgs(string configName, object userData)
         {
             ConfigName = configName;
-            ConfigAssetName = configAssetName;
             UserData = userData;
         }
 
@@ -132,8 +119,6 @@ namespace UnityGameFramework.Runtime
         }
 
         public string ConfigName { get; private set; }
-
-        public string ConfigAssetName { get; private set; }
 
         public object UserData { get; private set; }
 
@@ -176,21 +161,12 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(LoadDictionarySuccessEventArgs).GetHashCode();
 
-        internal LoadDictionarySuccessEventArgs(string dictionaryName, string dictionaryAssetName, object userData)
-        {
-            DictionaryName = dictionaryName;
-            DictionaryAssetName = dictionaryAssetName;
-            UserData = userData;
-        }
-
         public override int Id
         {
             get { return EventId; }
         }
 
         public string DictionaryName { get; private set; }
-
-        public string DictionaryAssetName { get; private set; }
 
         public object UserData { get; private set; }
 
@@ -202,14 +178,6 @@ namespace UnityGameFramework.Runtime
     public sealed class LoadDictionaryFailureEventArgs : GameEventArgs
     {
         public static readonly int EventId = typeof(LoadDictionaryFailureEventArgs).GetHashCode();
-
-        internal LoadDictionaryFailureEventArgs(string dictionaryName, string dictionaryAssetName, string errorMessage, object userData)
-        {
-            DictionaryName = dictionaryName;
-            DictionaryAssetName = dictionaryAssetName;
-            ErrorMessage = errorMessage;
-            UserData = userData;
-        }
 
         public override int Id
         {

@@ -8,11 +8,6 @@ namespace UnityGameFramework.Runtime
             UnityEngine.Debug.Log(message);
         }
 
-        public static void Debug(string format, params object[] args)
-        {
-            UnityEngine.Debug.Log(string.Format(format, args));
-        }
-
         public static void Info(string message)
         {
             UnityEngine.Debug.Log(message);

@@ -17,11 +17,6 @@ namespace UnityGameFramework.Runtime
         private ProcedureFsm m_Fsm;
         private Type m_EntranceType;
 
-        public ProcedureBase CurrentProcedure
-        {
-            get { return m_Fsm != null ? m_Fsm.CurrentState : null; }
-        }
-
         // Builds every procedure (OnInit); the entrance starts on the next framework tick.
         private void Start()
         {

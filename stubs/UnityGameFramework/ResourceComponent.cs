@@ -20,13 +20,8 @@ namespace UnityGameFramework.Runtime
             m_Pending.Add(() => initResourcesCompleteCallback());
         }
 
-        public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks)
-        {
-            LoadAsset(assetName, loadAssetCallbacks, null);
-        }
-
         /// <summary>Loads on the next tick, then calls the success or the failure callback.</summary>
-        public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks, object userData)
+        public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks)
         {
             m_Pending.Add(() =>
             {
@@ -39,14 +34,14 @@ namespace UnityGameFramework.Runtime
                     {
                         throw new InvalidOperationException(errorMessage);
                     }
-                    loadAssetCallbacks.LoadAssetFailureCallback(assetName, status, errorMessage, userData);
+                    loadAssetCallbacks.LoadAssetFailureCallback(assetName, status, errorMessage, null);
                     return;
                 }
                 if (loadAssetCallbacks.LoadAssetUpdateCallback != null)
                 {
-                    loadAssetCallbacks.LoadAssetUpdateCallback(assetName, 1f, userData);
+                    loadAssetCallbacks.LoadAssetUpdateCallback(assetName, 1f, null);
                 }
-                loadAssetCallbacks.LoadAssetSuccessCallback(assetName, asset, 0f, userData);
+                loadAssetCallbacks.LoadAssetSuccessCallback(assetName, asset, 0f, null);
             });
         }
 
@@ -98,8 +93,6 @@ namespace UnityGameFramework.Runtime
                         break;
                     case ".txt":
                     case ".xml":
-                    case ".bytes":
-                    case ".json":
                         asset = new TextAsset(File.ReadAllText(path));
                         break;
                     case ".spriteatlas":

@@ -36,7 +36,7 @@ namespace UnityGameFramework.Runtime
             UIGroup group = GetGroup(uiGroupName);
             if (group == null)
             {
-                Fail(serialId, uiFormAssetName, string.Format("UI group '{0}' is not exist.", uiGroupName), userData);
+                Fail(string.Format("UI group '{0}' is not exist.", uiGroupName));
                 return serialId;
             }
             UIForm free = m_Free.Find(form => form.UIFormAssetName == uiFormAssetName);
@@ -57,13 +57,16 @@ namespace UnityGameFramework.Runtime
                 {
                     m_Loading.Remove(serialId);
                     m_Templates[uiFormAssetName] = (GameObject)asset;
-                    Instantiate((GameObject)asset, uiFormAssetName, serialId, group, userData);
+                    if (!m_ReleaseOnLoad.Remove(serialId))
+                    {
+                        Instantiate((GameObject)asset, uiFormAssetName, serialId, group, userData);
+                    }
                 },
                 (assetName, status, errorMessage, data) =>
                 {
                     m_Loading.Remove(serialId);
                     m_ReleaseOnLoad.Remove(serialId);
-                    Fail(serialId, uiFormAssetName, errorMessage, userData);
+                    Fail(errorMessage);
                 }));
             return serialId;
         }
@@ -156,19 +159,13 @@ namespace UnityGameFramework.Runtime
             if (logic == null)
             {
                 Object.Destroy(instance);
-                Fail(serialId, uiFormAssetName, "UI form logic is invalid.", userData);
+                Fail("UI form logic is invalid.");
                 return;
             }
             UIForm form = instance.AddComponent<UIForm>();
             form.UIFormAssetName = uiFormAssetName;
             form.Logic = logic;
             logic.UIForm = form;
-            if (m_ReleaseOnLoad.Remove(serialId))
-            {
-                instance.SetActive(false);
-                m_Free.Add(form);
-                return;
-            }
             Open(form, serialId, group, true, userData);
         }
 
@@ -195,9 +192,9 @@ namespace UnityGameFramework.Runtime
             }
         }
 
-        private void Fail(int serialId, string uiFormAssetName, string errorMessage, object userData)
+        private void Fail(string errorMessage)
         {
-            GameEntry.GetComponent<EventComponent>().Fire(this, new OpenUIFormFailureEventArgs(serialId, uiFormAssetName, errorMessage, userData));
+            GameEntry.GetComponent<EventComponent>().Fire(this, new OpenUIFormFailureEventArgs(errorMessage));
         }
 
         private UIGroup GetGroup(string uiGroupName)

@@ -14,9 +14,6 @@ namespace UnityGameFramework.Runtime
         internal string UIGroupName { get; set; }
     }
 
-    /// <summary>
-    /// The form's own behaviour.
-    /// </summary>
     public abstract class UIFormLogic : MonoBehaviour
     {
         public UIForm UIForm { get; internal set; }
@@ -33,26 +30,6 @@ namespace UnityGameFramework.Runtime
         protected internal virtual void OnClose(object userData)
         {
             gameObject.SetActive(false);
-        }
-
-        protected internal virtual void OnPause()
-        {
-        }
-
-        protected internal virtual void OnResume()
-        {
-        }
-
-        protected internal virtual void OnCover()
-        {
-        }
-
-        protected internal virtual void OnReveal()
-        {
-        }
-
-        protected internal virtual void OnRefocus(object userData)
-        {
         }
 
         protected internal virtual void OnUpdate(float elapseSeconds, float realElapseSeconds)

@@ -10,19 +10,16 @@ namespace uFrame.Kernel
     public interface ISystemService
     {
         void Setup();
-        void Loaded();
     }
 
     public class SystemServiceMonoBehavior : MonoBehaviour, ISystemService
     {
         public virtual void Setup() { }
-
-        public virtual void Loaded() { }
     }
 
     /// <summary>
     /// In Start: registers every ISystemService on its object and children for injection, calls
-    /// Setup on each, marks the kernel loaded, then calls Loaded on each.
+    /// Setup on each, then marks the kernel loaded.
     /// </summary>
     public class uFrameKernel : MonoBehaviour
     {
@@ -36,7 +33,6 @@ namespace uFrame.Kernel
                 if (behaviour is ISystemService service) services.Add(service);
             foreach (ISystemService service in services) service.Setup();
             IsKernelLoaded = true;
-            foreach (ISystemService service in services) service.Loaded();
         }
 
         /// <summary>Fills the object's [Inject] fields with the first service of the field's type.</summary>
