@@ -30,7 +30,7 @@ public class BattleTests
             PlayerLoop.RunFrame();
     }
 
-    static void Load()
+    internal static void Load()
     {
         if (_loaded)
             return;

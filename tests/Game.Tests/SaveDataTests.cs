@@ -65,4 +65,22 @@ public class SaveDataTests : System.IDisposable
 
         Assert.Equal(25, Start().LoadCoin().Coin);
     }
+
+    [Fact]
+    public void AFreshStoreReadsAsAFirstLaunchAndARowWithoutDataIsSkipped()
+    {
+        DataSaveFactory factory = Start();
+        Assert.Equal(-1, factory.LoadCoin().Coin);
+        factory.SaveCoin(new Data_Coin { Coin = 7 });
+        factory.SaveImmediately();
+        using (var db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(_dir, DBSyncManager.DB_NAME)))
+        {
+            db.Open();
+            var insert = db.CreateCommand();
+            insert.CommandText = "INSERT INTO storage (file, data) VALUES ('_broken', '')";
+            insert.ExecuteNonQuery();
+        }
+
+        Assert.Equal(7, Start().LoadCoin().Coin);
+    }
 }
