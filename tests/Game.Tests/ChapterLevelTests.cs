@@ -54,6 +54,7 @@ public class ChapterLevelTests
         Assert.StartsWith("form U_LevelUI", levels);
         Assert.Contains("text U_LevelUI/mTitleText \"LEVEL 1-5\"", levels);
         Assert.Contains("text U_LevelUI/mProgressText \"0/5\"", levels);
+        Assert.Contains("text U_LevelUI/mStarText \"0\"", levels);
         Assert.Contains("button U_LevelUI/mLevelButtons0", levels);
         Assert.DoesNotContain("button U_LevelUI/mLevelButtons1", levels);
         Assert.DoesNotContain("mLockObjs0", levels);
