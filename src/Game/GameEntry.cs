@@ -141,7 +141,7 @@ namespace Game
             {
                 try
                 {
-                    if (args.ExceptionObject.GetType() != typeof(Exception)) return;
+                    if (!(args.ExceptionObject is Exception)) return;
                 }
                 catch
                 {

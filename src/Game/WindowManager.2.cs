@@ -180,10 +180,11 @@ namespace Game
         /// </summary>
         public virtual void Push(UIContext nextContext,object userData)
         {
-            // Loaded forms are shown straight away; otherwise the context waits in _waitToAddStack
-            // until OnOpenSuccess assigns its serial id and pushes it as the new top.
+            // Loaded forms are shown straight away; otherwise, and while a registered form is
+            // still opening, the context waits in _waitToAddStack until OnOpenSuccess assigns its
+            // serial id and pushes it as the new top.
             string uiAssetName = Utility.Asset.GetUIFormAsset(nextContext.Name);
-            if (IsPreload(uiAssetName))
+            if (IsPreload(uiAssetName) && GameEntry.UI.HasUIForm(_uiFormLogicDict[uiAssetName].SerialID))
             {
                 ShowUI(uiAssetName, new WindowData(BehaviorModel.UIModel,userData));
             }
@@ -201,14 +202,14 @@ namespace Game
         /// </summary>
         public void Pop()
         {
-            if(_contextStack.Count < 1)
+            if(_contextStack.Count < 2)
             {
                 return;
             }
-            // The current page is queued for hiding and the page below it is shown again through
-            // Push.
+            // The current page is queued for hiding and the page below it is taken off and shown
+            // again through Push, which puts it back on top. The first page is never popped.
             _waitToCloseStack.Push(_contextStack.Pop());
-            UIContext context = _contextStack.Peek();
+            UIContext context = _contextStack.Pop();
             //打开前一个页面
             Push(context, null);
         }
@@ -219,7 +220,7 @@ namespace Game
         public void ShowMessageBox(UIContext context,object userData)
         {
             string uiAssetName = Utility.Asset.GetUIFormAsset(context.Name);
-            if (IsPreload(uiAssetName))
+            if (IsPreload(uiAssetName) && GameEntry.UI.HasUIForm(_uiFormLogicDict[uiAssetName].SerialID))
             {
                 int serialID = ShowUI(uiAssetName, new WindowData(BehaviorModel.MessageBoxModel, userData));
                 // Boxes shown from the cache are tracked here; freshly opened ones are tracked in
@@ -412,8 +413,27 @@ namespace Game
         private void OnOpenUIFail(object sender, GameEventArgs e)
         {
             OpenUIFormFailureEventArgs eventArgs = e as OpenUIFormFailureEventArgs;
-            // Open failures are reported to GameEntry.Sdk as exceptions.
+            // Open failures are reported to GameEntry.Sdk as exceptions. What the open left
+            // pending is dropped: a registration with no live form, a queued push, a preload tag.
             GameEntry.Sdk.SendException(eventArgs.ErrorMessage);
+            WindowData data = eventArgs.UserData as WindowData;
+            if (data == null)
+            {
+                return;
+            }
+            if (IsPreload(eventArgs.UIFormAssetName) && !GameEntry.UI.HasUIForm(_uiFormLogicDict[eventArgs.UIFormAssetName].SerialID))
+            {
+                _uiFormLogicDict.Remove(eventArgs.UIFormAssetName);
+            }
+            if (data.model == global::BehaviorModel.UIModel && _waitToAddStack.Count > 0)
+            {
+                _waitToAddStack.Pop();
+            }
+            else if (data.model == global::BehaviorModel.PreloadModel)
+            {
+                _preloadTag.Remove(((UIContext)data.UserData).Name);
+                UpdatePreload();
+            }
         }
 
         private void CloseUI()

@@ -32,9 +32,11 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(OpenUIFormFailureEventArgs).GetHashCode();
 
-        internal OpenUIFormFailureEventArgs(string errorMessage)
+        internal OpenUIFormFailureEventArgs(string uiFormAssetName, string errorMessage, object userData)
         {
+            UIFormAssetName = uiFormAssetName;
             ErrorMessage = errorMessage;
+            UserData = userData;
         }
 
         public override int Id
@@ -42,7 +44,11 @@ namespace UnityGameFramework.Runtime
             get { return EventId; }
         }
 
+        public string UIFormAssetName { get; private set; }
+
         public string ErrorMessage { get; private set; }
+
+        public object UserData { get; private set; }
 
         public override void Clear()
         {

@@ -36,7 +36,7 @@ namespace UnityGameFramework.Runtime
             UIGroup group = GetGroup(uiGroupName);
             if (group == null)
             {
-                Fail(string.Format("UI group '{0}' is not exist.", uiGroupName));
+                Fail(uiFormAssetName, string.Format("UI group '{0}' is not exist.", uiGroupName), userData);
                 return serialId;
             }
             UIForm free = m_Free.Find(form => form.UIFormAssetName == uiFormAssetName);
@@ -66,7 +66,7 @@ namespace UnityGameFramework.Runtime
                 {
                     m_Loading.Remove(serialId);
                     m_ReleaseOnLoad.Remove(serialId);
-                    Fail(errorMessage);
+                    Fail(uiFormAssetName, errorMessage, userData);
                 }));
             return serialId;
         }
@@ -159,7 +159,7 @@ namespace UnityGameFramework.Runtime
             if (logic == null)
             {
                 Object.Destroy(instance);
-                Fail("UI form logic is invalid.");
+                Fail(uiFormAssetName, "UI form logic is invalid.", userData);
                 return;
             }
             UIForm form = instance.AddComponent<UIForm>();
@@ -192,9 +192,9 @@ namespace UnityGameFramework.Runtime
             }
         }
 
-        private void Fail(string errorMessage)
+        private void Fail(string uiFormAssetName, string errorMessage, object userData)
         {
-            GameEntry.GetComponent<EventComponent>().Fire(this, new OpenUIFormFailureEventArgs(errorMessage));
+            GameEntry.GetComponent<EventComponent>().Fire(this, new OpenUIFormFailureEventArgs(uiFormAssetName, errorMessage, userData));
         }
 
         private UIGroup GetGroup(string uiGroupName)

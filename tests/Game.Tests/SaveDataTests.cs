@@ -23,9 +23,9 @@ public class SaveDataTests : System.IDisposable
         System.IO.Directory.Delete(_dir, true);
     }
 
-    private DataSaveFactory Start()
+    private DataSaveFactory Start(string dir = null)
     {
-        System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dir);
+        System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir ?? _dir);
         // DBSyncManager is a process-wide singleton; a restart begins without it.
         typeof(DBSyncManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         DataSaveFactory factory = new DataSaveFactory();
@@ -82,5 +82,31 @@ public class SaveDataTests : System.IDisposable
         }
 
         Assert.Equal(7, Start().LoadCoin().Coin);
+    }
+
+    [Fact]
+    public void AStoreThatCouldNotOpenSavesOnceStartedAgainOrReconnected()
+    {
+        // The save folder cannot be made under a file, so the store opens with an error.
+        System.IO.Directory.CreateDirectory(_dir);
+        string blocked = System.IO.Path.Combine(_dir, "file");
+        System.IO.File.WriteAllText(blocked, "");
+        DataSaveFactory factory = Start(System.IO.Path.Combine(blocked, "save"));
+        PlayerLoop.RunFrame();
+
+        System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dir);
+        factory.Init(new GameObject("SaveHost").AddComponent<SaveHost>());
+        factory.SaveCoin(new Data_Coin { Coin = 25 });
+        PlayerLoop.RunFrame();
+        Assert.Equal(25, Start().LoadCoin().Coin);
+
+        factory = Start(System.IO.Path.Combine(blocked, "save"));
+        PlayerLoop.RunFrame();
+        System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dir);
+        ((DBSyncManager)typeof(DBSyncManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Reconnect();
+        PlayerLoop.RunFrame();
+        factory.SaveCoin(new Data_Coin { Coin = 26 });
+        PlayerLoop.RunFrame();
+        Assert.Equal(26, Start().LoadCoin().Coin);
     }
 }

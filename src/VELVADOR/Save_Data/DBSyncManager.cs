@@ -69,6 +69,8 @@ namespace VELVADOR.Save_Data
             _schema = new SQLite.SqliteSchema(DB_NAME);
             _schema.AddTable(table);
             
+            // A repeat start closes the connection it replaces.
+            _database?.CloseConnectionImmediately();
             _database = new SQLite.SqliteDatabase(_schema);
             // An open failure only marks the error status. The update loop then ends on its next
             // check and raises OnSyncErrorEvent.
@@ -115,6 +117,17 @@ namespace VELVADOR.Save_Data
             {
                 Log.Error("Failed to reconnect to database!");
                 ThrowInternalError("DB_CNX_FAILED", "Failed to reconnect to database");
+            }
+            else
+            {
+                // A successful reopen clears an earlier error and restarts the update loop if it
+                // has ended.
+                _updateStatus = UpdateStatus.Ok;
+                if (!_isConnected)
+                {
+                    _isConnected = true;
+                    _updateTask = _coroutineBehaviour.StartCoroutine(UpdateTask());
+                }
             }
             yield break;
         }
@@ -334,7 +347,7 @@ namespace VELVADOR.Save_Data
         protected void ThrowInternalError(string errorCode, string errorMessage)
         {
             // Setting Error ends UpdateTask on its next check and marks the store as disconnected.
-            // Nothing shown sets the status back to Ok.
+            // A repeat Start or a successful reconnect sets the status back to Ok.
             _updateStatus = UpdateStatus.Error;
             _errorStatus.code = errorCode;
             _errorStatus.message = errorMessage;
@@ -355,13 +368,16 @@ namespace VELVADOR.Save_Data
         private void Start(MonoBehaviour coroutineBehaviour)
         {
             _coroutineBehaviour = coroutineBehaviour;
+            // A repeat Start clears an earlier error; a failed open below sets it again.
+            _updateStatus = UpdateStatus.Ok;
             
             DoStart();
             
-            // A second Start leaves the running task in place and only logs, so there is never
-            // more than one update loop.
-            if (_updateTask == null)
+            // A second Start leaves a running task in place and only logs, so there is never
+            // more than one update loop; a loop that an error ended is started again.
+            if (_updateTask == null || !_isConnected)
             {
+                _isConnected = true;
                 _updateTask = _coroutineBehaviour.StartCoroutine(UpdateTask());
             }
             else
@@ -491,7 +507,7 @@ namespace VELVADOR.Save_Data
         IEnumerator UpdateTask()
         {
             // Handles at most one queued action per frame. After an error, items left in the queue
-            // are never written.
+            // wait until a repeat Start or a reconnect starts the loop again.
             while (_updateStatus == UpdateStatus.Ok)
             {
                 if (_pendingSnapshots.Count > 0)
@@ -506,9 +522,9 @@ namespace VELVADOR.Save_Data
 
         public void UpdateTaskImmediately()
         {
-            // Drains the whole queue right away. If an error stops processing, the same condition
-            // keeps looping here because the queue is not cleared.
-            while (_pendingSnapshots.Count > 0)
+            // Drains the whole queue right away, stopping at the first action that fails, so its
+            // error stays the one reported and later actions are left unwritten.
+            while (_pendingSnapshots.Count > 0 && _updateStatus == UpdateStatus.Ok)
                 UpdateAction(SyncType.Asynchronous);
         }
 
