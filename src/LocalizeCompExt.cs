@@ -10,7 +10,8 @@ using UnityGameFramework.Runtime;
 public class LocalizeCompExt : GameFrameworkComponent
 {
     /// <summary>
-    /// One parameters manager on this object, shared by every SetParam call on every text.
+    /// One parameters manager on this object, registered as global so every Localize reads it,
+    /// shared by every SetParam call on every text.
     /// </summary>
     LocalizationParamsManager localizationParamsManager;
 
@@ -21,6 +22,8 @@ public class LocalizeCompExt : GameFrameworkComponent
         localizationParamsManager = GetComponent<LocalizationParamsManager>();
         if (localizationParamsManager == null)
             localizationParamsManager = gameObject.AddComponent<LocalizationParamsManager>();
+        localizationParamsManager._IsGlobalManager = true;
+        localizationParamsManager.DoAutoRegister();
     }
 
 

@@ -37,7 +37,7 @@ namespace I2.Loc
                 if (localize != null) localize.OnLocalize();
         }
 
-        /// <summary>A parameter's value: from a manager on the object first, then from any other.</summary>
+        /// <summary>A parameter's value: from a manager on the object first, then from a global one.</summary>
         internal static string GetParameterValue(string param, GameObject owner)
         {
             LocalizationParamsManager own = owner.GetComponent<LocalizationParamsManager>();

@@ -1,4 +1,5 @@
-// Stand-in for I2 Localization's LocalizationParamsManager: {[name]} values for every Localize.
+// Stand-in for I2 Localization's LocalizationParamsManager: {[name]} values for the Localize on its
+// object, and for every Localize once registered as a global manager.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,12 +9,21 @@ namespace I2.Loc
     {
         readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
+        public bool _IsGlobalManager;
+
         void OnEnable()
         {
-            if (!LocalizationManager.ParamManagers.Contains(this)) LocalizationManager.ParamManagers.Add(this);
+            if (_IsGlobalManager) DoAutoRegister();
         }
 
         void OnDisable() { LocalizationManager.ParamManagers.Remove(this); }
+
+        public void DoAutoRegister()
+        {
+            if (LocalizationManager.ParamManagers.Contains(this)) return;
+            LocalizationManager.ParamManagers.Add(this);
+            LocalizationManager.LocalizeAll();
+        }
 
         public string GetParameterValue(string Param)
         {

@@ -74,12 +74,15 @@ public class StartSettingsTests
         Assert.DoesNotContain("form U_SettingUI", shows[6]);
 
         // Quit flushed the settings: music on, sound off, Chinese.
-        string second = PlayerRun.Run("wait 5\nshow\nclick mSettingButton\nwait 1\nshow\nquit\n", dir);
+        string second = PlayerRun.Run("wait 5\nshow\nclick mSettingButton\nwait 1\nshow\n" +
+            "click mBackButton\nwait 1\nclick mStartButton\nwait 5\nshow\nquit\n", dir);
         shows = Shows(second);
         Assert.Contains("sound Music on UISound muted Battle muted", shows[0]);
         Assert.Contains("text U_SettingUI/mMusicText \"音乐：开\"", shows[1]);
         Assert.Contains("text U_SettingUI/mSoundText \"音效：关\"", shows[1]);
         Assert.Contains("text U_SettingUI/mLanguageText \"简体中文\"", shows[1]);
+        // The battle's level text takes its level parameter in the chosen language.
+        Assert.Contains("text B_BattleUI/mLevelText \"第1关\"", shows[2]);
         Directory.Delete(dir, true);
     }
 
