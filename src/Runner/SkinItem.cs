@@ -41,8 +41,8 @@ namespace Runner
 		{
             onSkinItemClick = skinClick;
 
-			// Ids of zero or below keep the previous skin id and row, so icon and price are not
-			// reset for an empty slot.
+			// Ids of zero or below mark an empty slot: the id becomes -1 and the item is disabled,
+			// while icon and price are left as they were.
 			if(skinId!=skin && skin>0)
 			{
 				skinId = skin;
@@ -50,6 +50,10 @@ namespace Runner
                 SetIcon();
 				SetPrice();
             }
+			else if(skin<=0)
+			{
+				skinId = -1;
+			}
 
 			var type= GetSkinType();
 			if(skinType!=type)
@@ -66,8 +70,7 @@ namespace Runner
 
             SkinType type=SkinType.None; ;
 
-            // Only a negative stored id disables the item; with skin -1 that holds only while no
-            // valid skin has ever been set, otherwise the old skin is shown again.
+            // A negative stored id (an empty slot) disables the item.
             if (skinId < 0)
             {
                 type = SkinType.Disabled;
@@ -93,6 +96,8 @@ namespace Runner
         }
         private void ShowSkinType()
 		{
+			// Every state but Disabled shows the item, so a slot hidden on a short page comes back.
+			gameObject.SetActive(true);
 			switch(skinType)
 			{
                 case SkinType.None:
@@ -117,7 +122,7 @@ namespace Runner
 
 		private void ShowDisabled()
         {
-			// Hiding is one-way here; the other Show methods do not reactivate the GameObject.
+			// ShowSkinType shows the item again for any other state.
 			gameObject.SetActive(false);
         }
 
