@@ -48,8 +48,8 @@ namespace Runner
 		public void Init(int levelId,OnLevelClickDelegate levelClick)
 		{
 			
-			// The text is rewritten only when the id changes; state, by contrast, is recomputed on
-			// every call, since progress can move without the id changing.
+			// The text is rewritten when the id or the state changes; state is recomputed on every
+			// call, since progress can move without the id changing.
 			if(levelId!=level)
 			{
 				level = levelId;
@@ -94,6 +94,7 @@ namespace Runner
 			if(this.state != state)
 			{
 				this.state = state;
+				ShowLevelText();
 				ShowLevel();
 			}
 		}
@@ -154,8 +155,8 @@ namespace Runner
 			mLightStar.gameObject.SetActive(false);
 			mEmptyStar.gameObject.SetActive(false);
 			mLockObj.SetActive(true);
-			// A locked level shows no number; unlocking restores the text only through
-			// ShowLevelText, which runs only when the id changes.
+			// A locked level shows no number; Init restores it through ShowLevelText when the
+			// state changes.
 			mLevelText.text=string.Empty;
 		}
 
