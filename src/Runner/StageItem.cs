@@ -68,7 +68,7 @@ namespace Runner
 			{
 				chapterId = chapter;
                 // The old chapter's icon must be cached and hidden before the prefab name is
-                // rebuilt, since RefreshIcon looks up the new name.
+                // rebuilt, since it is cached under the old name and RefreshIcon looks up the new.
                 CacheChapterIconItem();
                 this.chapterIconPrefabName = string.Format("ChapterIconItem{0}", this.chapterId);
                 RefreshStage();
@@ -157,18 +157,22 @@ namespace Runner
 
 		private void RefreshIcon()
 		{
-            // Icons are reused by the GameObject name, which is stored in the dictionary when the
-            // icon is cached.
+            // Icons are reused by the prefab name, under which the dictionary stores an icon when
+            // it is cached.
             this.currentChapterIconItem = this.GetChapterIconItem(this.chapterIconPrefabName);
             if (this.currentChapterIconItem == null)
             {
                 var iconPath = Game.Utility.Asset.GetUIItemAsset(this.chapterIconPrefabName);
+                var loadChapterId = this.chapterId;
                 GameEntry.Resource.LoadAsset(iconPath,
                      new LoadAssetCallbacks((string assetName, object asset, float duration, System.Object userData) =>
                      {
-                         // The load is asynchronous; if the chapter changes before it finishes,
-                         // this callback still binds the icon using the chapterId current at that
-                         // time.
+                         // The load is asynchronous; a load for a chapter left before it finished,
+                         // or one whose chapter already has its icon, binds nothing.
+                         if (loadChapterId != this.chapterId || this.currentChapterIconItem != null)
+                         {
+                             return;
+                         }
                          GameObject go = GameObject.Instantiate(asset as GameObject, this.mIconTrans);
                          var animator = go.GetComponent<Animator>();
                          if (animator != null)
@@ -180,8 +184,8 @@ namespace Runner
                          go.transform.localPosition = Vector3.zero;
                          go.transform.localScale = Vector3.one;
                          go.transform.localRotation = Quaternion.identity;
-                         // The loaded object's name carries a "(Clone)" suffix, so caching it
-                         // under that name does not match the prefab name looked up later.
+                         // The clone's name carries a "(Clone)" suffix, so it is cached under the
+                         // prefab name instead.
                          this.currentChapterIconItem = go.GetComponent<ChapterIconItem>();
                          this.currentChapterIconItem.Init(this.chapterId);
                      },
@@ -194,6 +198,8 @@ namespace Runner
             }
             else
             {
+                // A cached icon was hidden when cached; its Init shows it only for a new chapter.
+                this.currentChapterIconItem.gameObject.SetActive(true);
                 this.currentChapterIconItem.Init(this.chapterId);
             }
         }
@@ -211,9 +217,9 @@ namespace Runner
         {
             if (this.currentChapterIconItem != null)
             {
-                if (!this.chapterIconDict.ContainsKey(this.currentChapterIconItem.name))
+                if (!this.chapterIconDict.ContainsKey(this.chapterIconPrefabName))
                 {
-                    this.chapterIconDict.Add(currentChapterIconItem.name, currentChapterIconItem);
+                    this.chapterIconDict.Add(this.chapterIconPrefabName, currentChapterIconItem);
                 }
                 this.currentChapterIconItem.gameObject.SetActive(false);
                 this.currentChapterIconItem = null;
