@@ -141,9 +141,10 @@ namespace Runner
         {
             if (view != null)
             {
-                // A multiplier of 1 means no video has been watched yet, so the star count is
-                // shown plainly. Otherwise the video-reward animation plays.
-                if (model.RewardNum.Value == 1)
+                // The starting multiplier (1, or rewardLimit on a repeat clear) means no video has
+                // been watched yet, so the star count is shown plainly. Otherwise the video-reward
+                // animation plays.
+                if (model.RewardNum.Value == (isRepeat ? rewardLimit : 1))
                 {
                     view.ShowStar(star);
                 }
