@@ -110,7 +110,7 @@ public class GameBattleXmlController
     /// 关卡编辑器
     /// 保存 datas中存储的关卡数据到xml文件中，存储时，指定文件存储路径savePath以及
     /// 要保存的关卡数据datas
-    /// 保存时，是将关卡数据填保存到原文件中，为了不覆盖之前的数据，此方去会先读取文件中的数据后删除文件
+    /// 保存时，是将关卡数据填保存到原文件中，为了不覆盖之前的数据，此方去会先读取文件中的数据
     /// 将存储好的关卡数据添加到所有的编辑的关卡数据中保存到文件中去
     /// </summary>
     /// <param name="savePath">将数据存储到此路径下的文件中</param>
@@ -124,9 +124,6 @@ public class GameBattleXmlController
             XmlReader xmlReader = new XmlTextReader(savePath) { XmlResolver = null };
             levelDatas = ReadAllGameLevelXmlData(xmlReader);
             xmlReader.Close();
-            // The file is deleted before the rewrite, so if ReplaceXml fails the earlier levels
-            // are lost from disk.
-            File.Delete(savePath);
         }
 
         if (levelDatas == null)
@@ -157,7 +154,8 @@ public class GameBattleXmlController
     }
 
     /// <summary>
-    /// Writes all levels under one root element; any exception gives false.
+    /// Writes all levels under one root element; any exception gives false. The document is made
+    /// in memory first, so a failure while making it leaves the file as it was.
     /// </summary>
     public bool ReplaceXml(string savePath, List<GameBattleXmlData.LevelXmlData> datas)
     {
@@ -166,7 +164,8 @@ public class GameBattleXmlController
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
             settings.NewLineOnAttributes = true;
-            XmlWriter xmlWriter = XmlWriter.Create(savePath, settings);
+            MemoryStream stream = new MemoryStream();
+            XmlWriter xmlWriter = XmlWriter.Create(stream, settings);
             xmlWriter.WriteStartElement("root");
             for (int i = 0; i < datas.Count; i++)
             {
@@ -176,6 +175,7 @@ public class GameBattleXmlController
             xmlWriter.WriteEndElement();
             xmlWriter.Flush();
             xmlWriter.Close();
+            File.WriteAllBytes(savePath, stream.ToArray());
             return true;
         }
         catch (Exception)

@@ -106,6 +106,18 @@ public class RuleTests
         Assert.Equal(new[] { new Vector3(1, 2, 0), new Vector3(-3, 4, 0) }, obstacles[1].Path);
         Assert.Null(all[1].PathData);
     }
+
+    [Fact]
+    public void AFailedLevelXmlSaveKeepsTheLevelsSavedBefore()
+    {
+        string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "levels-" + System.Guid.NewGuid().ToString("N") + ".xml");
+        var xml = new GameBattleXmlController();
+        Assert.True(xml.SaveXml(path, new GameBattleXmlData.LevelXmlData { LevelId = 1 }));
+        // A path without its points can't be written.
+        Assert.False(xml.SaveXml(path, new GameBattleXmlData.LevelXmlData { LevelId = 2, PathData = new GameBattleXmlData.GamePathXmlData() }));
+        Assert.NotNull(xml.LoadXml(path, 1));
+        System.IO.File.Delete(path);
+    }
 }
 
 /// <summary>Rules of the logic modules and the click guard, on the battle tests' framework and save.</summary>
