@@ -17,7 +17,7 @@ public class GameBattleXmlController
         // Reads the whole file and returns the first level with a matching id, or null.
         List<GameBattleXmlData.LevelXmlData> levelDatas = null;
         // XmlResolver is null so external entities are not resolved.
-        XmlReader xmlReader = new XmlTextReader(xmlReadpath) { XmlResolver = null };
+        using XmlReader xmlReader = new XmlTextReader(xmlReadpath) { XmlResolver = null };
         levelDatas = ReadAllGameLevelXmlData(xmlReader);
         xmlReader.Close();
         for (int i = 0; i < levelDatas.Count; i++)
@@ -121,7 +121,7 @@ public class GameBattleXmlController
         List<GameBattleXmlData.LevelXmlData> levelDatas = null;
         if (File.Exists(savePath))
         {
-            XmlReader xmlReader = new XmlTextReader(savePath) { XmlResolver = null };
+            using XmlReader xmlReader = new XmlTextReader(savePath) { XmlResolver = null };
             levelDatas = ReadAllGameLevelXmlData(xmlReader);
             xmlReader.Close();
         }
