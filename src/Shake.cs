@@ -61,6 +61,8 @@ public class Shake : MonoBehaviour
 		if (isShaking)
 		{
 			base.transform.position = defaultPos;
+			curMagnitude = 0f;
+			curTime = 0f;
 			isShaking = false;
 			base.enabled = false;
 		}

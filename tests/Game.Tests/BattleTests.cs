@@ -133,6 +133,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void AShakeStartedAfterAResetHasItsOwnStrengthAndLength()
+    {
+        var game = Start(1, false);
+        var shake = game.GetComponent<Shake>();
+        Vector3 rest = game.transform.position;
+        shake.StartShake(1f, 10f);
+        Frames(30);
+        shake.Reset();
+        shake.StartShake(0.1f, 0.1f);
+        Frames(1);
+        Assert.True(Vector3.Distance(rest, game.transform.position) <= 0.1f);
+        Frames(30);
+        Assert.False(shake.enabled);
+        Assert.Equal(rest, game.transform.position);
+        Quit(game);
+    }
+
+    [Fact]
     public void HoldingTheScreenTakesTheStarsOnTheWay()
     {
         var game = Start(1, true);
