@@ -53,7 +53,7 @@ namespace BattleFramework
         }
 
         /// <summary>
-        /// Loads one asset at a time: each success calls back in to start the next, and an empty
+        /// Loads one asset at a time: each success or failure starts the next, and an empty
         /// queue fires the complete callback.
         /// </summary>
         private void PreloadAsset()
@@ -104,11 +104,13 @@ namespace BattleFramework
         }
 
         /// <summary>
-        /// A failure only logs, so the chain stops and the complete callback is not raised.
+        /// A failure is logged and the chain goes on to the next asset, so the complete callback is
+        /// still raised.
         /// </summary>
         private void LoadAssetFailure(string assetName, LoadResourceStatus status, String errorMessage, object userData)
         {
             UnityGameFramework.Runtime.Log.Error(assetName);
+            PreloadAsset();
         }
 
         private void LoadAssetSuccess(string assetName, object asset, float duration, object userdata)

@@ -133,6 +133,17 @@ public class BattleTests
     }
 
     [Fact]
+    public void APreloadGoesOnPastAnAssetThatFailsToLoad()
+    {
+        Load();
+        bool done = false;
+        GameBattleResource.BattleResource.AddPreloadAsset("Assets/Game/Battle/Prefabs/P_NoSuchPrefab.prefab");
+        GameBattleResource.BattleResource.StartPreLoadAsset(null, () => done = true);
+        Frames(3);
+        Assert.True(done);
+    }
+
+    [Fact]
     public void AShakeStartedAfterAResetHasItsOwnStrengthAndLength()
     {
         var game = Start(1, false);
