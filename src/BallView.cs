@@ -32,9 +32,9 @@ public class BallView : MonoBehaviour, IView, IBallStateListener, IBrokenSkillLi
 
     public void OnBallInfo(GameEntity entity, float MoveDistance, float Speed, bool IsMoving)
     {
-        // Once the run has ended, movement updates must not swap the sprites back to the wait
-        // state.
-        if (entity.ballState.End) { return; }
+        // Once the run has ended, while the ball is dead and while the broken skill shows the happy
+        // sprite, movement updates must not swap the sprites back to the wait state.
+        if (entity.ballState.End || entity.ballState.Die || isBroken) { return; }
 
         if (IsMoving)
         {
