@@ -103,6 +103,11 @@ public class WayPointsSystem : IInitializeSystem, IExecuteSystem
                         break;
                     }
                 }
+                // Level type 1 keeps the ball clamped there, at the path's end.
+                if (wayPoints.WayIndex == wayPoints.WayPoints.Count && entity.levelType.LevelType == 1)
+                {
+                    continue;
+                }
                 // This is the distance covered inside the current segment. Example: WayLength [0,
                 // 5, 12] and distance 7 give index 2 and 2 units along from point 1.
                 float currentDistance = distance - entity.wayPoints.WayLength[wayPoints.WayIndex - 1];
