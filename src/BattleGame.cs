@@ -153,9 +153,12 @@ public class BattleGame : BaseGame
 
     /// <summary>
     /// Services are released here, after BattleEnd, so Destroy in the quit path also frees them.
+    /// A battle destroyed without the quit path (its systems still set) unsubscribes here.
     /// </summary>
     private void OnDestroy()
     {
+        if (_systems != null)
+            Game.GameEntry.Event.Unsubscribe(GameUIToBattleStateArgs.EventId, OnUIMessage);
         CleanServices();
     }
 
