@@ -1,7 +1,7 @@
 using Entitas;
 
 /// <summary>
-/// Component indices of the Game context, in the order of the GameEntity files.
+/// Component indices of the Game context, in alphabetical order of the component names.
 /// </summary>
 public static class GameComponentsLookup {
     public const int Asset = 0;
