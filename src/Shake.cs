@@ -32,14 +32,14 @@ public class Shake : MonoBehaviour
 	/// </summary>
 	public void StartShake(float magnitude, float time, float maxMagnitudeTime = 0f, bool useUnscaledTime = false)
 	{
-		bool flag = curMagnitude < magnitude;
-		bool flag2 = curTime < time;
-		if (flag)
+		bool strongerMagnitude = curMagnitude < magnitude;
+		bool longerTime = curTime < time;
+		if (strongerMagnitude)
 		{
 			curMagnitude = magnitude;
 			_magnitude = magnitude;
 		}
-		if (flag2)
+		if (longerTime)
 		{
 			curTime = time;
 			_time = time;
@@ -48,7 +48,7 @@ public class Shake : MonoBehaviour
 		{
 			_useUnscaledTime = useUnscaledTime;
 		}
-		if (!isShaking || flag2)
+		if (!isShaking || longerTime)
 		{
 			_maxMagnitudeTime = maxMagnitudeTime;
 		}
@@ -72,7 +72,7 @@ public class Shake : MonoBehaviour
 	{
 		// With unscaled time the shake runs at full speed even while the game is paused (timeScale
 		// 0).
-		float num = ((!_useUnscaledTime) ? Time.timeScale : 1f);
+		float timeScale = !_useUnscaledTime ? Time.timeScale : 1f;
 		if (curTime < 0f)
 		{
 			base.transform.position = defaultPos;
@@ -85,37 +85,37 @@ public class Shake : MonoBehaviour
 		}
 		else
 		{
-			bool flag = true;
+			bool moveThisFrame = true;
 			// When timeScale is not 1, the position changes only on some frames; e.g. at 0.5 it
 			// moves every third frame.
-			if (num != 1f)
+			if (timeScale != 1f)
 			{
 				if (frameTime > 0f)
 				{
-					frameTime -= num;
-					flag = false;
+					frameTime -= timeScale;
+					moveThisFrame = false;
 				}
 				else
 				{
 					frameTime = 1f;
 				}
 			}
-			if (flag)
+			if (moveThisFrame)
 			{
-				// num2 is elapsed progress from 0 to 1. With maxMagnitudeTime 0.2 the magnitude
+				// progress runs from 0 to 1 over the shake. With maxMagnitudeTime 0.2 the magnitude
 				// ramps up over the first 20% and fades over the rest.
-				float num2 = 1f - curTime / _time;
+				float progress = 1f - curTime / _time;
 				if (_maxMagnitudeTime == 0f)
 				{
-					curMagnitude = Mathf.Lerp(_magnitude, 0f, num2);
+					curMagnitude = Mathf.Lerp(_magnitude, 0f, progress);
 				}
-				else if (num2 < _maxMagnitudeTime)
+				else if (progress < _maxMagnitudeTime)
 				{
-					curMagnitude = Mathf.Lerp(0f, _magnitude, num2 / _maxMagnitudeTime);
+					curMagnitude = Mathf.Lerp(0f, _magnitude, progress / _maxMagnitudeTime);
 				}
 				else
 				{
-					curMagnitude = Mathf.Lerp(_magnitude, 0f, (num2 - _maxMagnitudeTime) / (1f - _maxMagnitudeTime));
+					curMagnitude = Mathf.Lerp(_magnitude, 0f, (progress - _maxMagnitudeTime) / (1f - _maxMagnitudeTime));
 				}
 				pos = Random.insideUnitCircle * curMagnitude;
 				pos.z = defaultPos.z;
@@ -124,7 +124,7 @@ public class Shake : MonoBehaviour
 		}
 		// Keeps counting down on frames without movement, so the total duration still follows the
 		// scaled clock.
-		curTime -= Time.unscaledDeltaTime * num;
+		curTime -= Time.unscaledDeltaTime * timeScale;
 	}
 
 	/// <summary>
