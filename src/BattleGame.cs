@@ -125,8 +125,8 @@ public class BattleGame : BaseGame
     private void OnUIMessage(object sender, GameEventArgs e)
     {
         // The cast assumes only GameUIToBattleStateArgs arrive under this event id.
-        GameUIToBattleStateArgs ss = (GameUIToBattleStateArgs) e;
-        switch (ss.State)
+        GameUIToBattleStateArgs args = (GameUIToBattleStateArgs) e;
+        switch (args.State)
         {
             case BattleConst.BridgeState.UIStart:
                 _contexts.gameInfo.ReplaceBattleState(BattleConst.BattleState.Battle_Running);

@@ -22,7 +22,7 @@ public class ScaleObstacleView : ObstacleView, IScaleObstacleListener
         Entity.AddScaleObstacleListener(this);
     }
 
-    public void OnScaleObstacle(GameEntity entity, Vector2 initScale, Vector2 currentScale, Vector2 targetScale, float speed, float Speed, bool IsMax)
+    public void OnScaleObstacle(GameEntity entity, Vector2 initScale, Vector2 currentScale, Vector2 targetScale, float openSpeed, float closeSpeed, bool IsMax)
     {
         // Obstacle types other than these two are ignored.
         if (entity.obstacle.Value == BattleConst.ObstacleType.CircleObstacle)

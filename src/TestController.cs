@@ -45,12 +45,12 @@ public class TestController : ControllerBase
 		GoUI = new ReactiveCommand().AddTo(Disposer);
 	}
 	
-	private void ShowMoney(double lvl)
+	private void ShowMoney(double money)
 	{
 		// Unity's object check is false both before a view arrives and after it is destroyed.
 		if (_testView)
 		{
-			_testView.MoneyNum = lvl;
+			_testView.MoneyNum = money;
 		}
 	}
 	

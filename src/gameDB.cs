@@ -27,16 +27,15 @@ public class gameDB : MonoBehaviour
     {
     }
 
-    static int Jest = 0;
+    static int saveCount = 0;
     public void QueryData()
     {
         Data_Level data =  _dataFactory.LoadLevel();
-        int id = 0;
     }
 
     public void SavaData()
     {
-        Jest++;
+        saveCount++;
         Data_Level data = new Data_Level();
         // Builds a level record by hand. Slot 0 is MaxLevel = 1, slot 1 holds 200.
         SyncDataObject dd = new SyncDataObject();
