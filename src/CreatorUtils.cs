@@ -302,7 +302,7 @@ public static class CreatorUtils
         entity.AddAsset(asset);
     }
     /// <summary>
-    /// 开始障碍物，摆动样式
+    /// 星星障碍物，摆动样式
     /// </summary>
     /// <param name="asset"></param>
     /// <param name="position"></param>
@@ -311,7 +311,7 @@ public static class CreatorUtils
     /// <param name="pathLength"></param>
     /// <param name="levelID"></param>
     /// <param name="levelType"></param>
-    public static void AddStartObstacle(string asset, Vector2 position, Vector3 rotate, Vector3[] path, List<float> pathLength,int levelID, int levelType)
+    public static void AddStarObstacle(string asset, Vector2 position, Vector3 rotate, Vector3[] path, List<float> pathLength,int levelID, int levelType)
     {
         // The path may be null, which gives an empty way-point list.
         var entity = Contexts.sharedInstance.game.CreateEntity();

@@ -90,7 +90,7 @@ public class LevelBuildSystem : IInitializeSystem
                 CreatorUtils.AddCircleBulletObstacle(prefab, pos, rotate, p[0], p[1], p[2], p[3], p[4], p[5], p[6]);
                 break;
             case ObstacleType.StarObstacle:
-                CreatorUtils.AddStartObstacle(prefab, pos, rotate, path, WayLength(path), level, levelType);
+                CreatorUtils.AddStarObstacle(prefab, pos, rotate, path, WayLength(path), level, levelType);
                 break;
             case ObstacleType.UpDownObstacle:
                 CreatorUtils.AddUpDownObstacle(prefab, pos, rotate, p[0], p[1], p[2]);
