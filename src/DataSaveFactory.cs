@@ -136,8 +136,7 @@ public class DataSaveFactory
 
     public Data_Setting LoadSetting()
     {
-       var setting = Load<Data_Setting>(SettingConstStr);
-       return setting;
+        return Load<Data_Setting>(SettingConstStr);
     }
 
     public void SaveSetting(Data_Setting setting)
@@ -149,12 +148,11 @@ public class DataSaveFactory
     private const string SdkEventConstStr = "_sdkEvent";
     public Data_SdkEvent LoadSdkEventData()
     {
-        var costItemData = Load<Data_SdkEvent>(SdkEventConstStr);
-        return costItemData;
+        return Load<Data_SdkEvent>(SdkEventConstStr);
     }
 
-    public void SaveSdkDataEvent(Data_SdkEvent cost)
+    public void SaveSdkDataEvent(Data_SdkEvent sdkEvent)
     {
-        Save(cost, SdkEventConstStr);
+        Save(sdkEvent, SdkEventConstStr);
     }
 }

@@ -32,8 +32,7 @@ public class GameBattleXmlController
     public List<GameBattleXmlData.LevelXmlData> ReadLevelXmlDatas(TextAsset textAsset)
     {
         XmlReader xmlReader = new XmlTextReader(new StringReader(textAsset.text)) { XmlResolver = null };
-        List<GameBattleXmlData.LevelXmlData> levelDatas = ReadAllGameLevelXmlData(xmlReader);
-        return levelDatas;
+        return ReadAllGameLevelXmlData(xmlReader);
     }
 
     public List<GameBattleXmlData.LevelXmlData> ReadAllGameLevelXmlData(XmlReader xmlReader)

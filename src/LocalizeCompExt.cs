@@ -38,7 +38,6 @@ public class LocalizeCompExt : GameFrameworkComponent
         Localize localize = _text.GetComponent<Localize>();
         if (localize)
         {
-            string translation = LocalizationManager.GetTranslation(localize.Term);
             // A null or empty parameter name sets no value and only re-localizes the text.
             if (!string.IsNullOrEmpty(param))
             {
@@ -65,7 +64,6 @@ public class LocalizeCompExt : GameFrameworkComponent
         Localize localize = _text.GetComponent<Localize>();
         if (localize)
         {
-            string translation = LocalizationManager.GetTranslation(localize.Term);
             if (!string.IsNullOrEmpty(param))
             {
                 localizationParamsManager.SetParameterValue(param, paramVal);

@@ -49,8 +49,7 @@ public class ObstacleRotateSystem : IInitializeSystem, IExecuteSystem
                 case ObstacleType.BulletObstacle:
                     // The ball group is read only for bullet obstacles, so other types pay nothing
                     // for it.
-                    var playEntities = _playerEntites.GetEntities();
-                    BulletObstacle(entity, playEntities);
+                    BulletObstacle(entity, _playerEntites.GetEntities());
                     break;
                 case ObstacleType.EndObstacle:
                     RotateObstacle(entity);

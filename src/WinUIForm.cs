@@ -31,7 +31,7 @@ public class WinUIForm : UGuiFormLogic
 
 
 
-        DRSkin drSkin = GameEntry.DataTable.GetDataTable<DRSkin>().GetDataRow((int)Skin.CurrentSkin);
+        DRSkin drSkin = GameEntry.DataTable.GetDataTable<DRSkin>().GetDataRow(Skin.CurrentSkin);
 
 
         // The "show" trigger starts the win animation on winAnimator.

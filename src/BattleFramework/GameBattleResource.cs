@@ -132,7 +132,7 @@ namespace BattleFramework
                 // Finished items plus the current item's fraction, over the total; the current item
                 // is already out of the queue. Example: 4 total, 2 left in the queue, current at 0.5
                 // gives (4 - 2 - 1 + 0.5) / 4 = 0.375.
-                float progressPercent = (maxPreloadCount - remainCount - 1 + progress) / (maxPreloadCount * 1.0f);
+                float progressPercent = (maxPreloadCount - remainCount - 1 + progress) / maxPreloadCount;
                 onPreloadProgress(progressPercent);
             }
         }
