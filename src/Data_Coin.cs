@@ -21,13 +21,13 @@ public class Data_Coin : ISyncObject
     public SyncDataObject Export()
     {
         SyncData_Coin syncData = new SyncData_Coin();
-        syncData.SetValue(0, _coin);
+        syncData.SetValue((int)SyncData_Coin.keys.Coin, _coin);
         return syncData;
     }
 
     public void Import(SyncDataObject syncData)
     {
-        _coin = syncData.GetInt(0);
+        _coin = syncData.GetInt((int)SyncData_Coin.keys.Coin);
     }
 
     /// <summary>

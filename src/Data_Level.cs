@@ -28,7 +28,7 @@ public class Data_Level : ISyncObject
     public SyncDataObject Export()
     {
         SyncData_Level syncData = new SyncData_Level();
-        syncData.SetValue(0, _MaxLevel);
+        syncData.SetValue((int)SyncData_Level.keys.MaxLevel, _MaxLevel);
         // With no level infos slot 1 is left out, and Import then keeps the old _levelInfos.
         if (_levelInfos != null && _levelInfos.Count > 0)
         {
@@ -39,15 +39,15 @@ public class Data_Level : ISyncObject
                 // key.
                 tmp.SetValue(item.LevelID, item.Export());
             }
-            syncData.SetValue(1, tmp);
+            syncData.SetValue((int)SyncData_Level.keys.LevelInfo, tmp);
         }
         return syncData;
     }
     public void Import(SyncDataObject syncData)
     {
-        _MaxLevel = syncData.GetInt(0);
+        _MaxLevel = syncData.GetInt((int)SyncData_Level.keys.MaxLevel);
         // The list is rebuilt only when slot 1 exists. Empty or null entries are skipped.
-        if (syncData.TryGetSyncObject(1, out SyncDataObject dic))
+        if (syncData.TryGetSyncObject((int)SyncData_Level.keys.LevelInfo, out SyncDataObject dic))
         {
             _levelInfos = new List<Data_LevelInfo>();
             var list = dic.GetUnorderedList<SyncData_LevelInfo>();
@@ -115,18 +115,18 @@ public class Data_LevelInfo : ISyncObject
     public SyncDataObject Export()
     {
         SyncData_LevelInfo syncData = new SyncData_LevelInfo();
-        syncData.SetValue(0, _levelID);
-        syncData.SetValue(1, _chapter);
-        syncData.SetValue(2, _starNum);
-        syncData.SetValue(3, _adReward);
+        syncData.SetValue((int)SyncData_LevelInfo.keys.LevelID, _levelID);
+        syncData.SetValue((int)SyncData_LevelInfo.keys.Chapter, _chapter);
+        syncData.SetValue((int)SyncData_LevelInfo.keys.StarNum, _starNum);
+        syncData.SetValue((int)SyncData_LevelInfo.keys.AdReward, _adReward);
         return syncData;
     }
     public void Import(SyncDataObject syncData)
     {
-        _levelID = syncData.GetInt(0);
-        _chapter = syncData.GetInt(1);
-        _starNum = syncData.GetInt(2);
-        _adReward = syncData.GetInt(3);
+        _levelID = syncData.GetInt((int)SyncData_LevelInfo.keys.LevelID);
+        _chapter = syncData.GetInt((int)SyncData_LevelInfo.keys.Chapter);
+        _starNum = syncData.GetInt((int)SyncData_LevelInfo.keys.StarNum);
+        _adReward = syncData.GetInt((int)SyncData_LevelInfo.keys.AdReward);
     }
 
     public int LevelID {

@@ -22,14 +22,14 @@ public class Data_SdkEvent : ISyncObject
     public SyncDataObject Export()
     {
         SyncData_SdkEvent syncData = new SyncData_SdkEvent();
-        syncData.SetValue(0, _coin);
-        syncData.SetValue(1, _battleLevel);
+        syncData.SetValue((int)SyncData_SdkEvent.keys.Coin, _coin);
+        syncData.SetValue((int)SyncData_SdkEvent.keys.MaxBattleLevel, _battleLevel);
         return syncData;
     }
     public void Import(SyncDataObject syncData)
     {
-        _coin = syncData.GetInt(0);
-        _battleLevel = syncData.GetInt(1);
+        _coin = syncData.GetInt((int)SyncData_SdkEvent.keys.Coin);
+        _battleLevel = syncData.GetInt((int)SyncData_SdkEvent.keys.MaxBattleLevel);
     }
 
     public int Coin

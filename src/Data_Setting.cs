@@ -25,17 +25,17 @@ public class Data_Setting : ISyncObject
     public SyncDataObject Export()
     {
         SyncData_Setting syncData = new SyncData_Setting();
-        syncData.SetValue(0, _music);
-        syncData.SetValue(1, _sound);
-        syncData.SetValue(2, _language);
+        syncData.SetValue((int)SyncData_Setting.keys.Music, _music);
+        syncData.SetValue((int)SyncData_Setting.keys.Sound, _sound);
+        syncData.SetValue((int)SyncData_Setting.keys.Language, _language);
         return syncData;
     }
     public void Import(SyncDataObject syncData)
     {
         // Language is an index into SettingConst.languageStr when applied at start-up.
-        _music = syncData.GetInt(0);
-        _sound = syncData.GetInt(1);
-        _language = syncData.GetInt(2);
+        _music = syncData.GetInt((int)SyncData_Setting.keys.Music);
+        _sound = syncData.GetInt((int)SyncData_Setting.keys.Sound);
+        _language = syncData.GetInt((int)SyncData_Setting.keys.Language);
     }
 
     /// <summary>

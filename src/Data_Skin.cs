@@ -21,16 +21,16 @@ public class Data_Skin : ISyncObject
     public SyncDataObject Export()
     {
         SyncData_Skin syncData = new SyncData_Skin();
-        syncData.SetValue(0, _skin);
-        syncData.SetValue(1, _used);
+        syncData.SetValue((int)SyncData_Skin.keys.Skins, _skin);
+        syncData.SetValue((int)SyncData_Skin.keys.Used, _used);
         return syncData;
     }
 
     public void Import(SyncDataObject syncData)
     {
         // Read as a string, unlike the int slots of the other records.
-        _skin = syncData.GetString(0);
-        _used = syncData.GetInt(1);
+        _skin = syncData.GetString((int)SyncData_Skin.keys.Skins);
+        _used = syncData.GetInt((int)SyncData_Skin.keys.Used);
     }
 
     public string Skin {
