@@ -81,15 +81,15 @@ public class WayPointsSystem : IInitializeSystem, IExecuteSystem
                 }
                 // WayLength[i] holds the cumulative distance to waypoint i. The ball's progress is
                 // MoveDistance plus this frame's step.
-                float speed = entity.ballInfo.Speed * deltaTime;
-                float distance = entity.ballInfo.MoveDistance + speed;
+                float step = entity.ballInfo.Speed * deltaTime;
+                float distance = entity.ballInfo.MoveDistance + step;
                 if (distance >= entity.wayPoints.WayLength[wayPoints.WayIndex] && wayPoints.WayIndex == wayPoints.WayPoints.Count)
                 {
                     // After the wrap segment back to point 0, the index resets to 0 and distance
                     // restarts from WayLength[0].
                     wayPoints.WayIndex = wayPoints.WayIndex % wayPoints.WayPoints.Count;
                     entity.ballInfo.MoveDistance = wayPoints.WayLength[wayPoints.WayIndex];
-                    distance = entity.ballInfo.MoveDistance + speed;
+                    distance = entity.ballInfo.MoveDistance + step;
                 }
                 // A large step can cross several waypoints in one frame, so the index advances
                 // until the cumulative length exceeds the distance.
