@@ -17,9 +17,9 @@ public class ScaleObstacleView : ObstacleView, IScaleObstacleListener
     {
         base.Link(entity, context);
 
-        GameEntity Entity = (GameEntity)entity;
+        GameEntity scaleEntity = (GameEntity)entity;
 
-        Entity.AddScaleObstacleListener(this);
+        scaleEntity.AddScaleObstacleListener(this);
     }
 
     public void OnScaleObstacle(GameEntity entity, Vector2 initScale, Vector2 currentScale, Vector2 targetScale, float openSpeed, float closeSpeed, bool IsMax)
