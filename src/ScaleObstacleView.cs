@@ -17,12 +17,12 @@ public class ScaleObstacleView : ObstacleView, IScaleObstacleListener
     {
         base.Link(entity, context);
 
-        GameEntity Entity = (GameEntity)entity;
+        GameEntity scaleEntity = (GameEntity)entity;
 
-        Entity.AddScaleObstacleListener(this);
+        scaleEntity.AddScaleObstacleListener(this);
     }
 
-    public void OnScaleObstacle(GameEntity entity, Vector2 initScale, Vector2 currentScale, Vector2 targetScale, float speed, float Speed, bool IsMax)
+    public void OnScaleObstacle(GameEntity entity, Vector2 initScale, Vector2 currentScale, Vector2 targetScale, float openSpeed, float closeSpeed, bool IsMax)
     {
         // Obstacle types other than these two are ignored.
         if (entity.obstacle.Value == BattleConst.ObstacleType.CircleObstacle)
