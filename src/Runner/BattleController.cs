@@ -42,7 +42,7 @@ namespace Runner
                     model.Level.Value = int.Parse(openEvent.Userdata.ToString());
                     model.Coin.Value = Game.Logic.GameCoin.Coin;
                     model.Star.Value = 0;
-                    CraeteBattle();
+                    CreateBattle();
                     Game.GameEntry.Event.Fire(this, new GameUIToBattleStateArgs(BattleConst.BridgeState.UIStart));
                     // The analytics battle id is only recorded on a level's first attempt.
                     if (Game.Logic.GameLevel.isFirstBattle(model.Level.Value))
@@ -81,7 +81,7 @@ namespace Runner
             Game.GameEntry.Event.Subscribe(GameBattleScreenEffectEventArgs.EventId, OnBattleScreenEffect);
         }
 
-        private void  CraeteBattle()
+        private void  CreateBattle()
         {
             UnityEngine.Object obj = BattleFramework.GameBattleResource.BattleResource.GetAsset(BattleConst.PrefebBattleNode);
             _battleGameobject = UnityEngine.Object.Instantiate(obj) as GameObject;
@@ -121,8 +121,8 @@ namespace Runner
 
         private void OnGameUIState(object sender, GameFramework.Event.GameEventArgs e)
         {
-            GameUIToBattleStateArgs battleToUIEventArgs = (GameUIToBattleStateArgs)e;
-            if(battleToUIEventArgs.State== BattleConst.BridgeState.UIRelive)
+            GameUIToBattleStateArgs uiStateArgs = (GameUIToBattleStateArgs)e;
+            if(uiStateArgs.State== BattleConst.BridgeState.UIRelive)
             {
                 isEnd = false;
             }
@@ -130,8 +130,8 @@ namespace Runner
 
         private void OnBattleScreenEffect(object sender, GameFramework.Event.GameEventArgs e)
         {
-            GameBattleScreenEffectEventArgs battleToUIEventArgs = (GameBattleScreenEffectEventArgs)e;
-            if(battleToUIEventArgs.IsTrigger)
+            GameBattleScreenEffectEventArgs screenEffectArgs = (GameBattleScreenEffectEventArgs)e;
+            if(screenEffectArgs.IsTrigger)
             {
                 view.SetTopImageActive(false);
             }
@@ -222,9 +222,9 @@ namespace Runner
         public BattleFailureController(BattleFailureModel m)
         {
             model = m;
-            OnEvent<BattleFailureViewInitEvent>().Subscribe(reliveEvent =>
+            OnEvent<BattleFailureViewInitEvent>().Subscribe(initEvent =>
             {
-                view = (BattleFailureView)reliveEvent.View;
+                view = (BattleFailureView)initEvent.View;
                 RegisterButtonListener();
             }).AddTo(Disposer);
 
@@ -336,11 +336,11 @@ namespace Runner
 
         void OnAdMessage(object sender, GameFramework.Event.GameEventArgs e)
         {
-            AdEventArgs battleToUIEventArgs = (AdEventArgs)e;
-            if (battleToUIEventArgs.type == Game.Logic.Ad.AD_Type.LevelRelive)
+            AdEventArgs adArgs = (AdEventArgs)e;
+            if (adArgs.type == Game.Logic.Ad.AD_Type.LevelRelive)
             {
                 // A revive needs a finished video; a failed or skipped one leaves the dialog open.
-                if (battleToUIEventArgs.isSuccess)
+                if (adArgs.isSuccess)
                 {
                     ReliveSuccess();
                     Game.Logic.SdkEvent.PlayVideo(model.Level, "revive");
