@@ -122,10 +122,10 @@ namespace Runner
                 Logic.SdkEvent.CompleteLevel(model.Level, first, isBoss, 0, false, reviveCount);
                 Logic.SdkEvent.EndLevel(model.Level, "close-pause");
                 
-                DRLevels prefabLevel = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(model.Level);
+                DRLevels levelRow = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(model.Level);
                 // Leaving goes to the main procedure opened on the level's chapter, not on the
                 // level itself.
-                GameEntry.Event.Fire(this, new GameChangeProcedureEventArgs(ProcedureState.Main, prefabLevel.chapter));
+                GameEntry.Event.Fire(this, new GameChangeProcedureEventArgs(ProcedureState.Main, levelRow.chapter));
             });
         }
 

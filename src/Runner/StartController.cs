@@ -130,8 +130,8 @@ namespace Runner
             
             view.OnButtonClick(0.2f,()=>
             {
-                DRLevels prefabLevel = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(model.CurrentLv);
-                GameEntry.Event.Fire(this, new GameChangeProcedureEventArgs(ProcedureState.Main,prefabLevel.chapter));
+                DRLevels levelRow = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(model.CurrentLv);
+                GameEntry.Event.Fire(this, new GameChangeProcedureEventArgs(ProcedureState.Main,levelRow.chapter));
             });
         }
 
