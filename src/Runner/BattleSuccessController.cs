@@ -62,7 +62,7 @@ namespace Runner
                     model.chapter = data.chapter;
                     model.Coin.Value = Logic.GameCoin.Coin;
                     model.Skin.Value = Logic.Skin.CurrentSkin;
-                    view.ShowFisrtComplete(!isRepeat);
+                    view.ShowFirstComplete(!isRepeat);
                     ShowVideoButton();
                     // Every fifth level counts as a boss level, e.g. 5, 10, 15.
                     isBoss = (model.Level.Value % 5 == 0);
@@ -236,8 +236,8 @@ namespace Runner
                     // This is the highest level id in the current chapter. Finishing it returns to
                     // the chapter screen instead of starting the next level, and no interstitial
                     // is shown.
-                    var maxChapter = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p => p).Where(p => p.chapter == model.chapter).Max(p => p.Id);
-                    if (maxChapter == model.Level.Value)
+                    var lastLevelOfChapter = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Where(p => p.chapter == model.chapter).Max(p => p.Id);
+                    if (lastLevelOfChapter == model.Level.Value)
                     {
                         GameEntry.Event.Fire(this, new GameChangeProcedureEventArgs(ProcedureState.Main, model.chapter));
                     }

@@ -70,7 +70,7 @@ namespace Runner
             Publish(new BattleSuccessViewOpenEvent(false, null));
         }
 
-        public void ShowFisrtComplete(bool first)
+        public void ShowFirstComplete(bool first)
         {
             mFirstCompleteObj.SetActive(first);
         }
