@@ -29,7 +29,7 @@ namespace Runner
 		{
 			// Icons pair with this chapter's level rows in table order, so mIcons needs at least
 			// as many entries as the chapter has levels, or indexing throws.
-			List<DRLevels> dr=Game.GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p=>p).Where(p=>p.chapter==chapterId).ToList();
+			List<DRLevels> dr=Game.GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Where(p=>p.chapter==chapterId).ToList();
 			for(var i=0;i<dr.Count;++i)
 			{
 				var levelData=Game.Logic.GameLevel.GetLevelById(dr[i].Id);

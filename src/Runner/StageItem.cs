@@ -142,7 +142,7 @@ namespace Runner
 
 		private void RefreshStage()
         {
-			var list=GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p=>p).Where(p=>p.chapter==chapterId).ToList();
+			var list=GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Where(p=>p.chapter==chapterId).ToList();
 			// Min and Max throw on an empty list, so every chapter needs at least one level row.
 			var min=list.Min(p=>p.Id);
 			var max=list.Max(p=>p.Id);
