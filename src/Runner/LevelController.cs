@@ -139,16 +139,16 @@ namespace Runner
             }
 
             //根据章节分组
-            var cache = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().GroupBy(p=>p.chapter).ToDictionary(p=>p.Key, p=>p.Select(v=>v.Id).ToList());
+            var levelsByChapter = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().GroupBy(p=>p.chapter).ToDictionary(p=>p.Key, p=>p.Select(v=>v.Id).ToList());
             // Levels keep the data table's row order, and button index i displays levels[i].
-            levels = cache[chapter];
+            levels = levelsByChapter[chapter];
 
-            var statrLevel = cache[chapter].Min();
-            var endLevel = cache[chapter].Max();
+            var startLevel = levelsByChapter[chapter].Min();
+            var endLevel = levelsByChapter[chapter].Max();
 
-            for (int i = 0; i < cache[chapter].Count; i++)
+            for (int i = 0; i < levelsByChapter[chapter].Count; i++)
             {
-                var level = cache[chapter][i];
+                var level = levelsByChapter[chapter][i];
                 var levelInfo = Logic.GameLevel.GetLevelById(level);
                 // The checks run in order of precedence. Level 1 is always playable before any
                 // record exists, and a passed level shows Finish even when it is the current one.
@@ -170,7 +170,7 @@ namespace Runner
                 }
             }
 
-            view.ShowTitleText(statrLevel, endLevel);
+            view.ShowTitleText(startLevel, endLevel);
             int count = 0;
             // Progress is passed levels out of all levels in the chapter, e.g. 3 of 10.
             levels.ForEach(p => {
