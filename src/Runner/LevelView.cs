@@ -58,8 +58,7 @@ namespace Runner
         public void ShowTitleText(int minLevel, int maxLevel)
         {
             // For example, 11 and 20 gives "LEVEL 11-20".
-            string str = string.Format("LEVEL {0}-{1}", minLevel, maxLevel);
-            mTitleText.text = str;
+            mTitleText.text = string.Format("LEVEL {0}-{1}", minLevel, maxLevel);
         }
 
         public void ShowStarText(int star)
@@ -71,7 +70,7 @@ namespace Runner
         {
             // For example, 7 of 20 gives 0.35 and "7/20". With total 0, float division yields NaN
             // or infinity rather than throwing.
-            mSliderProgress.value = (float)current / (float)total;
+            mSliderProgress.value = (float)current / total;
             mProgressText.text = string.Format("{0}/{1}", current, total);
         }
 
