@@ -41,11 +41,11 @@ namespace Runner
             if (GetDataLevel() == null)
             {
                 Data_Level data_level = new Data_Level();
-                SyncDataObject syncDataObject = new SyncDataObject();
-                syncDataObject.SetValue((int)SyncData_Level.keys.MaxLevel, 0);
-                SyncDataObject value = new SyncDataObject();
-                syncDataObject.SetValue((int)SyncData_Level.keys.LevelInfo, value);
-                data_level.Import(syncDataObject);
+                SyncDataObject levelSave = new SyncDataObject();
+                levelSave.SetValue((int)SyncData_Level.keys.MaxLevel, 0);
+                SyncDataObject levelInfos = new SyncDataObject();
+                levelSave.SetValue((int)SyncData_Level.keys.LevelInfo, levelInfos);
+                data_level.Import(levelSave);
 
                 _dataFactory.SaveLevel(data_level);
                 Game.Logic.SdkEvent.NewDevice();
@@ -55,9 +55,9 @@ namespace Runner
             if (GetCoin() < 0)
             {
                 Data_Coin data_coin = new Data_Coin();
-                SyncDataObject syncDataObject2 = new SyncDataObject();
-                syncDataObject2.SetValue((int)SyncData_Coin.keys.Coin, 0);
-                data_coin.Import(syncDataObject2);
+                SyncDataObject coinSave = new SyncDataObject();
+                coinSave.SetValue((int)SyncData_Coin.keys.Coin, 0);
+                data_coin.Import(coinSave);
 
                 _dataFactory.SaveCoin(data_coin);
             }
@@ -66,10 +66,10 @@ namespace Runner
             if (GetSetting() == null)
             {
                 Data_Setting data_setting = new Data_Setting();
-                SyncDataObject syncDataObject3 = new SyncDataObject();
-                syncDataObject3.SetValue((int)SyncData_Setting.keys.Sound, 1);
-                syncDataObject3.SetValue((int)SyncData_Setting.keys.Music, 0);
-                data_setting.Import(syncDataObject3);
+                SyncDataObject settingSave = new SyncDataObject();
+                settingSave.SetValue((int)SyncData_Setting.keys.Sound, 1);
+                settingSave.SetValue((int)SyncData_Setting.keys.Music, 0);
+                data_setting.Import(settingSave);
                 _dataFactory.SaveSetting(data_setting);
             }
 
@@ -77,20 +77,20 @@ namespace Runner
             if(_dataFactory.LoadSkin() == null)
             {
                 Data_Skin data_Skin = new Data_Skin();
-                SyncDataObject syncDataObject4 = new SyncDataObject();
-                syncDataObject4.SetValue((int)SyncData_Skin.keys.Skins, "1");
-                syncDataObject4.SetValue((int)SyncData_Skin.keys.Used, 1);
-                data_Skin.Import(syncDataObject4);
+                SyncDataObject skinSave = new SyncDataObject();
+                skinSave.SetValue((int)SyncData_Skin.keys.Skins, "1");
+                skinSave.SetValue((int)SyncData_Skin.keys.Used, 1);
+                data_Skin.Import(skinSave);
                 _dataFactory.SaveSkin(data_Skin);
             }
 
             if(_dataFactory.LoadSdkEventData() == null)
             {
                 Data_SdkEvent data_sdk = new Data_SdkEvent();
-                SyncDataObject syncDataObject5 = new SyncDataObject();
-                syncDataObject5.SetValue((int)SyncData_SdkEvent.keys.Coin, 0);
-                syncDataObject5.SetValue((int)SyncData_SdkEvent.keys.MaxBattleLevel, 0);
-                data_sdk.Import(syncDataObject5);
+                SyncDataObject sdkSave = new SyncDataObject();
+                sdkSave.SetValue((int)SyncData_SdkEvent.keys.Coin, 0);
+                sdkSave.SetValue((int)SyncData_SdkEvent.keys.MaxBattleLevel, 0);
+                data_sdk.Import(sdkSave);
                 _dataFactory.SaveSdkDataEvent(data_sdk);
             }
 
@@ -104,14 +104,12 @@ namespace Runner
 
         public Data_Level GetDataLevel()
         {
-            Data_Level d = _dataFactory.LoadLevel();
-            return d;
+            return _dataFactory.LoadLevel();
         }
 
         public Data_Skin GetSkin()
         {
-            Data_Skin d = _dataFactory.LoadSkin();
-            return d;
+            return _dataFactory.LoadSkin();
         }
 
         public void SaveSkin(Data_Skin skin)
@@ -151,8 +149,7 @@ namespace Runner
 
         public Data_Setting GetSetting()
         {
-            Data_Setting d = _dataFactory.LoadSetting();
-            return d;
+            return _dataFactory.LoadSetting();
         }
 
         public int GetCost()
