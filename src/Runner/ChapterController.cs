@@ -71,7 +71,7 @@ namespace Runner
         {
             var allData = GameEntry.DataTable.GetDataTable<DRChapter>().GetAllDataRows();
             model.TotalCount = allData.Length;
-            view.InitView(model.page);
+            view.InitView(model.pageCount);
         }
 
         void OnHomeButtonClick()
@@ -109,7 +109,7 @@ namespace Runner
             // is on page 1 and chapter 7 is on page 2.
             int page = chapter / model.pageNum;
             page += (chapter % model.pageNum == 0) ? 0 : 1;
-            view.ShowLevels(model.page, page);
+            view.ShowLevels(model.pageCount, page);
         }
 
         void OnChapterComplete(StageItem item)

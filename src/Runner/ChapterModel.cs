@@ -17,15 +17,15 @@ namespace Runner{
             set
             {
                 totalCount = value;
-                // page is the ceiling of TotalCount / pageNum. For example, 7 with pageNum 3 gives
-                // 3. A pageNum of 0 throws DivideByZeroException.
-                page = totalCount / pageNum;
-                // page is computed only in this setter, so set pageNum before TotalCount.
-                page += totalCount % pageNum == 0 ? 0 : 1;
+                // pageCount is the ceiling of TotalCount / pageNum. For example, 7 with pageNum 3
+                // gives 3. A pageNum of 0 throws DivideByZeroException.
+                pageCount = totalCount / pageNum;
+                // pageCount is computed only in this setter, so set pageNum before TotalCount.
+                pageCount += totalCount % pageNum == 0 ? 0 : 1;
             }
         }
 
-        public int page { private set; get; }
+        public int pageCount { private set; get; }
 
 		public override void Setup()
 		{

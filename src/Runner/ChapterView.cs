@@ -108,7 +108,7 @@ namespace Runner
             scrollLoop.ShowList(pageCount);
         }
 
-        public void ShowLevels(int page, int pageIndex)
+        public void ShowLevels(int pageCount, int pageIndex)
         {  // 设置动态刷新里的第几页
             scrollLoop.SetToPageIndex(pageIndex);
         }
