@@ -182,8 +182,8 @@ namespace Runner
 		public void OnSkinButtonClick()
 		{
             // Only buyable or owned skins report a click; isBuy is true just for the buyable case.
-            var isLeagelClick= this.skinType ==SkinType.Unlock || this.skinType == SkinType.Get;
-            if (!isLeagelClick)
+            var isLegalClick= this.skinType ==SkinType.Unlock || this.skinType == SkinType.Get;
+            if (!isLegalClick)
             {
                 return;
             }

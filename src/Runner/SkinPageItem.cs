@@ -11,16 +11,16 @@ namespace Runner
 
         public void SetSkinPage(int page, SkinItem.OnSkinItemClick onItemClick)
         {
-            var skinDtaaRows = GameEntry.DataTable.GetDataTable<DRSkin>().GetAllDataRows();
+            var skinDataRows = GameEntry.DataTable.GetDataTable<DRSkin>().GetAllDataRows();
 
             for (int i = 0; i < this.items.Length; ++i)
             {
                 // Three skins per page with a 0-based page: page 2 covers rows 6..8. This assumes
                 // items holds three slots; more would overlap the next page.
                 var skinIndex = page * 3 + i;
-                if (skinIndex < skinDtaaRows.Length)
+                if (skinIndex < skinDataRows.Length)
                 {
-                    items[i].SetSkinData(skinDtaaRows[skinIndex].Id, onItemClick);
+                    items[i].SetSkinData(skinDataRows[skinIndex].Id, onItemClick);
                 }
                 else
                 {

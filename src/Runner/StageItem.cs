@@ -56,7 +56,7 @@ namespace Runner
 		private Dictionary<string, ChapterIconItem> chapterIconDict = new Dictionary<string, ChapterIconItem>();
 
 		
-		public void Init(int pageIndex, int levelValue,OnStageItemClick onLevelClick)
+		public void Init(int pageIndex, int selectedChapter,OnStageItemClick onLevelClick)
 		{
 			// pageIndex is a 0-based row position in the chapter table, not a chapter Id; an index
 			// out of range throws.
@@ -253,8 +253,8 @@ namespace Runner
             {
                 return;
             }
-            var isLeagelClick= this.state == StageItem.StageType.Unlock || this.state == StageItem.StageType.Complete;
-            if(isLeagelClick &&onItemClick != null)
+            var isLegalClick= this.state == StageItem.StageType.Unlock || this.state == StageItem.StageType.Complete;
+            if(isLegalClick &&onItemClick != null)
             {
                 // The 0.2 s realtime delay lets the press animation play and is unaffected by
                 // timeScale.
