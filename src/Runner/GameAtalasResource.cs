@@ -46,20 +46,19 @@ namespace Runner
 
         }
 
-        public Sprite GetSprite(string spAtals, string spriteName)
+        public Sprite GetSprite(string atlasName, string spriteName)
         {
 
-            if (atlasDict.ContainsKey(spAtals))
+            if (atlasDict.ContainsKey(atlasName))
             {
-                var  atals = atlasDict[spAtals];
                 // Only the sheet key is checked; an unknown sprite name is left to the atlas
                 // lookup.
-                return atals.GetSprite(spriteName);
+                return atlasDict[atlasName].GetSprite(spriteName);
                  
             }
             else
             {
-                throw new System.ArgumentException("SpriteAtlas " + spAtals+ " is not exits !");
+                throw new System.ArgumentException("SpriteAtlas " + atlasName+ " is not exits !");
             }
 
         }
