@@ -38,7 +38,7 @@ namespace Runner
             base.OnShowUI(userData);
             // userData must turn into the name of a ProcedureState. Enum.Parse throws on any other
             // text, and ToString throws on null userData.
-            ProcedureState playMode = (ProcedureState)System.Enum.Parse(typeof(ProcedureState),userData.ToString());
+            System.Enum.Parse(typeof(ProcedureState),userData.ToString());
         }
     }
 }
