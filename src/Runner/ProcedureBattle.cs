@@ -59,9 +59,8 @@ namespace Runner
         private void OnProcedureChangeMessage(object sender, GameEventArgs e)
         {
             var msg = (GameChangeProcedureEventArgs) e;
-            var stat = msg.state;
             var param = msg.data;
-            switch (stat)
+            switch (msg.state)
             {
                 case ProcedureState.Login:
                 {
