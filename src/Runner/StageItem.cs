@@ -56,7 +56,7 @@ namespace Runner
 		private Dictionary<string, ChapterIconItem> chapterIconDict = new Dictionary<string, ChapterIconItem>();
 
 		
-		public void Init(int pageIndex, int levelValue,OnStageItemClick onLevelClick)
+		public void Init(int pageIndex, int selectedChapter,OnStageItemClick onLevelClick)
 		{
 			// pageIndex is a 0-based row position in the chapter table, not a chapter Id; an index
 			// out of range throws.
@@ -142,7 +142,7 @@ namespace Runner
 
 		private void RefreshStage()
         {
-			var list=GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p=>p).Where(p=>p.chapter==chapterId).ToList();
+			var list=GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Where(p=>p.chapter==chapterId).ToList();
 			// Min and Max throw on an empty list, so every chapter needs at least one level row.
 			var min=list.Min(p=>p.Id);
 			var max=list.Max(p=>p.Id);
@@ -253,8 +253,8 @@ namespace Runner
             {
                 return;
             }
-            var isLeagelClick= this.state == StageItem.StageType.Unlock || this.state == StageItem.StageType.Complete;
-            if(isLeagelClick &&onItemClick != null)
+            var isLegalClick= this.state == StageItem.StageType.Unlock || this.state == StageItem.StageType.Complete;
+            if(isLegalClick &&onItemClick != null)
             {
                 // The 0.2 s realtime delay lets the press animation play and is unaffected by
                 // timeScale.
