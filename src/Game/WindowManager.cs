@@ -387,10 +387,10 @@ namespace Game
                 case global::BehaviorModel.PreloadModel:
                     // Dropping the tag and calling UpdatePreload fires
                     // GamePreloadUIEventArgs(true) once the last tagged form has loaded.
-                    UIContext conte = data.UserData as UIContext;
-                    if (_preloadTag.ContainsKey(conte.Name))
+                    UIContext preloadContext = data.UserData as UIContext;
+                    if (_preloadTag.ContainsKey(preloadContext.Name))
                     {
-                        _preloadTag.Remove(conte.Name);
+                        _preloadTag.Remove(preloadContext.Name);
                     }
                     UpdatePreload();
                     break;
