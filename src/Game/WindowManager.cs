@@ -367,12 +367,11 @@ namespace Game
                     {
                         return;
                     }
-                    UGuiFormLogic uiFormLogic = (UGuiFormLogic)args.UIForm.Logic;
                     // Push queues the context before requesting the open, so this matches a
                     // pending push to the form that loaded; with several opens in flight the
                     // latest queued context is taken first.
                     UIContext context = _waitToAddStack.Pop();
-                    context.SerialID = uiFormLogic.UIForm.SerialId;
+                    context.SerialID = args.UIForm.SerialId;
                     _contextStack.Push(context);
                     CloseUI();
                     break;
