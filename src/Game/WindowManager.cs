@@ -18,8 +18,8 @@ namespace Game
         /// </summary>
         private Dictionary<string, UIContext> _uiFormLogicDict = new Dictionary<string, UIContext>();
         protected Dictionary<string, UIContext> _preloadTag = new Dictionary<string, UIContext>();
-        protected string _formGroupName = "ui";
-        protected string _messageGroupName = "pop";
+        protected string _formGroupName = GameConst.UI;
+        protected string _messageGroupName = GameConst.Pop;
         protected UIContext _loadingContext;
         private static WindowManager instance;
 
@@ -93,13 +93,13 @@ namespace Game
 
         private void PreLoadUIForm(UIContext context)
         {
-            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), "ui", 
+            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), GameConst.UI, 
                 new WindowData(BehaviorModel.PreloadModel, context));
         }
 
         private void PreLoadMessageBox(UIContext context)
         {
-            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), "pop", 
+            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), GameConst.Pop, 
                 new WindowData(BehaviorModel.PreloadModel, context));
         }
 
@@ -229,7 +229,7 @@ namespace Game
             }
             else
             {
-                GameEntry.UI.OpenUIForm(uiAssetName, "pop",
+                GameEntry.UI.OpenUIForm(uiAssetName, GameConst.Pop,
                     new WindowData(BehaviorModel.MessageBoxModel, userData));
                 AddToPreload(context);
             }
@@ -261,7 +261,7 @@ namespace Game
         /// </summary>
         public void ShowTip(UIContext context,object data)
         {
-            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), "msg",
+            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), GameConst.Msg,
                     new WindowData(BehaviorModel.TipModel, data));
         }
 
@@ -278,7 +278,7 @@ namespace Game
         /// </summary>
         public void CloseAllTip()
         {
-            UIForm[] TipForms = GameEntry.UI.GetUIForms(Utility.Asset.GetUIFormAsset("U_TipMessageUI"));
+            UIForm[] TipForms = GameEntry.UI.GetUIForms(Utility.Asset.GetUIFormAsset(UINameConst.TipMessageUI));
             if(TipForms != null)
             {
                 for (int i = 0; i < TipForms.Length; i++)
@@ -293,7 +293,7 @@ namespace Game
             // Stored before opening so OnOpenSuccess can write the serial id onto it; CloseLoading
             // closes by that id.
             _loadingContext = context;
-            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), "loading",
+            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(context.Name), GameConst.Loading,
                     new WindowData(BehaviorModel.LoadingModel, userData));
         }
 
@@ -308,14 +308,14 @@ namespace Game
 
         public void ShowBackGroundUI(ProcedureState state)
         {
-            string uiAssetName = Utility.Asset.GetUIFormAsset("U_BackMainUI");
+            string uiAssetName = Utility.Asset.GetUIFormAsset(UINameConst.BackgroundUI);
             bool isHave = GameEntry.UI.HasUIForm(uiAssetName);
             if (isHave == false)
             {
                 // Opened with the ProcedureState rather than WindowData, so OnOpenSuccess ignores
                 // it; if the form already exists it is reused and the state goes straight to
                 // OnShowUI.
-                GameEntry.UI.OpenUIForm(uiAssetName, "ui", state);
+                GameEntry.UI.OpenUIForm(uiAssetName, GameConst.UI, state);
             }
             else
             {
@@ -326,7 +326,7 @@ namespace Game
 
         public void CloseBackGroundUI()
         {
-            string uiAssetName = Utility.Asset.GetUIFormAsset("U_BackMainUI");
+            string uiAssetName = Utility.Asset.GetUIFormAsset(UINameConst.BackgroundUI);
             bool isHave = GameEntry.UI.HasUIForm(uiAssetName);
             if (isHave == true)
             {
