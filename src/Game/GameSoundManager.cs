@@ -28,14 +28,14 @@ namespace Game
 			PlaySoundParams playSoundParams = new PlaySoundParams();
 			playSoundParams.MuteInSoundGroup = false;
 			playSoundParams.Loop = true;
-			return backgroundSoundID = GameEntry.Sound.PlaySound(Utility.Asset.GetMusicAsset(asset), "Music", playSoundParams);
+			return backgroundSoundID = GameEntry.Sound.PlaySound(Utility.Asset.GetMusicAsset(asset), GameConst.Sound_Music, playSoundParams);
 		}
 
 		public int PlayUISound(string asset, bool loop = false)
 		{
 			PlaySoundParams playSoundParams = new PlaySoundParams();
 			playSoundParams.Loop = loop;
-			return GameEntry.Sound.PlaySound(Utility.Asset.GetSoundAsset(asset), "UISound", playSoundParams);
+			return GameEntry.Sound.PlaySound(Utility.Asset.GetSoundAsset(asset), GameConst.Sound_Sound, playSoundParams);
 		}
 
 		public bool CloseSound(int id)

@@ -29,13 +29,13 @@ namespace Game
             {
                 dataSetting.Sound = isOn ? 1 : 0;
                 // Both sound groups follow the one flag.
-                GameEntry.Sound.Mute("UISound", IsSound);
-                GameEntry.Sound.Mute("Battle", IsSound);
+                GameEntry.Sound.Mute(GameConst.Sound_Sound, IsSound);
+                GameEntry.Sound.Mute(GameConst.Sound_Battle, IsSound);
             }
             public static void SetMusic(bool isOn)
             {
                 dataSetting.Music = isOn ? 1 : 0;
-                GameEntry.Sound.Mute("Music", IsMusic);
+                GameEntry.Sound.Mute(GameConst.Sound_Music, IsMusic);
             }
 
             public static void SetLanguage(int language)

@@ -35,9 +35,9 @@ namespace Game
         private void InitSoundSettings()
         {
             // Battle and UI sounds share the sound switch. Music has its own switch.
-            GameEntry.Sound.Mute("Battle", Logic.Setting.IsSound);
-            GameEntry.Sound.Mute("UISound", Logic.Setting.IsSound);
-            GameEntry.Sound.Mute("Music", Logic.Setting.IsMusic);
+            GameEntry.Sound.Mute(GameConst.Sound_Battle, Logic.Setting.IsSound);
+            GameEntry.Sound.Mute(GameConst.Sound_Sound, Logic.Setting.IsSound);
+            GameEntry.Sound.Mute(GameConst.Sound_Music, Logic.Setting.IsMusic);
         }
     }
 }
