@@ -23,7 +23,7 @@ namespace Game
             public static bool IsSound { get { return dataSetting.Sound < 1; } }
             public static bool IsMusic { get { return dataSetting.Music < 1; } }
 
-            public static int Lanugage { get { return dataSetting.Language; } }
+            public static int Language { get { return dataSetting.Language; } }
 
             public static void SetSound(bool isOn)
             {

@@ -28,8 +28,7 @@ namespace Game
         {
             // The saved language index is used directly on languageStr. An index outside that
             // array throws here.
-            int setNum = Logic.Setting.Lanugage;
-            I2.Loc.LocalizationManager.CurrentLanguage = SettingConst.languageStr[setNum];
+            I2.Loc.LocalizationManager.CurrentLanguage = SettingConst.languageStr[Logic.Setting.Language];
         }
 
         private void InitSoundSettings()

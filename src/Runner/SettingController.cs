@@ -28,7 +28,7 @@ namespace Runner
                     // when the setting is off.
                     OnMusicChange(!Logic.Setting.IsMusic);
                     OnSoundChange(!Logic.Setting.IsSound);
-                    OnLanguageChange(Logic.Setting.Lanugage);
+                    OnLanguageChange(Logic.Setting.Language);
                 }).AddTo(Disposer);
 
             // These subscriptions can fire before the view exists, which is why each handler
@@ -54,7 +54,7 @@ namespace Runner
                         // any value the model held since.
                         model.Music.Value = !Logic.Setting.IsMusic;
                         model.Sound.Value = !Logic.Setting.IsSound;
-                        model.Language.Value = Logic.Setting.Lanugage;
+                        model.Language.Value = Logic.Setting.Language;
                     }
                     else
                     {
