@@ -271,7 +271,7 @@ namespace Game
                 var _chapter = GameEntry.DataTable.GetDataTable<DRChapter>().GetDataRow(m_levelData.chapter);
                 int level = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p => p).Where(p => p.chapter == _chapter.Id).Max(p => p.Id);
                 // Set only when MaxLevel is the last level of its chapter: if chapter 2 spans ids
-                // 11 to 20, reaching 20 sets it to 2. The value stays until CleanPassChpater.
+                // 11 to 20, reaching 20 sets it to 2. The value stays until CleanPassChapter.
                 if (level == dataLevel.MaxLevel)
                 {
                     NewPassChapter = _chapter.Id;
@@ -280,7 +280,7 @@ namespace Game
             /// <summary>
             /// 清空刚刚通过的章节
             /// </summary>
-            public static void CleanPassChpater()
+            public static void CleanPassChapter()
             {
                 NewPassChapter = 0;
             }

@@ -115,7 +115,7 @@ namespace Runner
         void OnChapterComplete(StageItem item)
         {
             view.OnChapterComplete(Logic.GameLevel.NewPassChapter, item);
-            Logic.GameLevel.CleanPassChpater();
+            Logic.GameLevel.CleanPassChapter();
         }
 
         void RefreshPage(LevelPageRefreshEvent refreshEvent)

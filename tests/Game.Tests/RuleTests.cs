@@ -154,7 +154,7 @@ public class LogicRuleTests
             GameEntry.DataTable.LoadDataTable<Runner.DRChapter>("Chapter", Utility.Asset.GetDataTableAsset("Chapter"), null);
             PlayerLoop.RunFrame();
         }
-        Logic.GameLevel.CleanPassChpater();
+        Logic.GameLevel.CleanPassChapter();
 
         Logic.GameLevel.SaveLevelInfo(10, true);
         Assert.Equal(10, Logic.GameLevel.MaxLevelId);
@@ -164,7 +164,7 @@ public class LogicRuleTests
         Assert.True(Logic.GameLevel.IsUnlockChapter(3));
         Assert.True(Logic.GameLevel.IsPassChapter(2));
 
-        Logic.GameLevel.CleanPassChpater();
+        Logic.GameLevel.CleanPassChapter();
         Logic.GameLevel.SaveLevelInfo(4, true);
         Logic.GameLevel.SaveLevelInfo(10, true);
         Assert.Equal(10, Logic.GameLevel.MaxLevelId);
