@@ -111,11 +111,11 @@ namespace Game
             public static bool isFirstBattle(int levelId)
             {
 
-                int midLevelId = Runner.GameSaveData.Instance.GetSdkBattleLevelId();
+                int sdkBattleLevelId = Runner.GameSaveData.Instance.GetSdkBattleLevelId();
 
                 // The test is strictly greater: with a stored id of 5, level 6 is a first battle
                 // and level 5 is not.
-                if (levelId > midLevelId)
+                if (levelId > sdkBattleLevelId)
                 {
                     return true;
                 }
@@ -210,8 +210,8 @@ namespace Game
             {
                 // levelId must have a table row; a missing row gives a null reference on the next
                 // line.
-                var levelFableRow = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(levelId);
-                Data_LevelInfo levelInfo = new Data_LevelInfo(levelId, levelFableRow.chapter);
+                var levelTableRow = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(levelId);
+                Data_LevelInfo levelInfo = new Data_LevelInfo(levelId, levelTableRow.chapter);
 
                 if (isSuccess)
                 {
@@ -267,14 +267,14 @@ namespace Game
             {
                 // MaxLevel must have a row in the level table, and its chapter must have a row in
                 // the chapter table.
-                var m_levelData = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(dataLevel.MaxLevel);
-                var _chapter = GameEntry.DataTable.GetDataTable<DRChapter>().GetDataRow(m_levelData.chapter);
-                int level = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p => p).Where(p => p.chapter == _chapter.Id).Max(p => p.Id);
+                var levelRow = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(dataLevel.MaxLevel);
+                var chapterRow = GameEntry.DataTable.GetDataTable<DRChapter>().GetDataRow(levelRow.chapter);
+                int level = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p => p).Where(p => p.chapter == chapterRow.Id).Max(p => p.Id);
                 // Set only when MaxLevel is the last level of its chapter: if chapter 2 spans ids
                 // 11 to 20, reaching 20 sets it to 2. The value stays until CleanPassChapter.
                 if (level == dataLevel.MaxLevel)
                 {
-                    NewPassChapter = _chapter.Id;
+                    NewPassChapter = chapterRow.Id;
                 }
             }
             /// <summary>
