@@ -175,7 +175,7 @@ namespace Game
             /// <returns></returns>
             public static bool IsPassChapter(int chapter)
             {
-                var levelList = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p => p).Where(p => p.chapter == chapter);
+                var levelList = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Where(p => p.chapter == chapter);
                 // Max throws InvalidOperationException if the table has no level in this chapter.
                 int level = levelList.Max(m => m.Id);
                 return MaxLevelId >= level;
@@ -269,7 +269,7 @@ namespace Game
                 // the chapter table.
                 var levelRow = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(dataLevel.MaxLevel);
                 var chapterRow = GameEntry.DataTable.GetDataTable<DRChapter>().GetDataRow(levelRow.chapter);
-                int level = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Select(p => p).Where(p => p.chapter == chapterRow.Id).Max(p => p.Id);
+                int level = GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().Where(p => p.chapter == chapterRow.Id).Max(p => p.Id);
                 // Set only when MaxLevel is the last level of its chapter: if chapter 2 spans ids
                 // 11 to 20, reaching 20 sets it to 2. The value stays until CleanPassChapter.
                 if (level == dataLevel.MaxLevel)
