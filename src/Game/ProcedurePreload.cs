@@ -16,7 +16,7 @@ namespace Game
     /// </summary>
     public class ProcedurePreload : ProcedureBase
     {
-        private bool m_IsInitResouce;
+        private bool m_IsInitResource;
         private Dictionary<string, bool> m_LoadedFlag = new Dictionary<string, bool>();
 
         public ProcedurePreload()
@@ -38,15 +38,15 @@ namespace Game
             // only after InitResources calls back, and OnUpdate waits for that flag.
             if (Application.isEditor && GameEntry.Base.EditorResourceMode)
             {
-                m_IsInitResouce = true;
+                m_IsInitResource = true;
                 PreloadResources();
             }
             else
             {
-                m_IsInitResouce = false;
+                m_IsInitResource = false;
                 GameEntry.Resource.InitResources(() =>
                 {
-                    m_IsInitResouce = true;
+                    m_IsInitResource = true;
                     PreloadResources();
                 });
             }
@@ -69,7 +69,7 @@ namespace Game
             base.OnUpdate(procedureOwner, elapseSeconds, realElapseSeconds);
             // Blocks the check below until loads are registered. Otherwise the empty flag table
             // would pass at once.
-            if (!m_IsInitResouce)
+            if (!m_IsInitResource)
             {
                 return;
             }
@@ -150,11 +150,11 @@ namespace Game
         {
         }
 
-        private void LoadXml(string fontName)
+        private void LoadXml(string xmlName)
         {
             // The key uses the "level." prefix, and the success callback sets that same key.
-            m_LoadedFlag.Add(string.Format("level.{0}", fontName), false);
-            GameEntry.Resource.LoadAsset(Utility.Asset.GetBattleLevelDataAsset(fontName),
+            m_LoadedFlag.Add(string.Format("level.{0}", xmlName), false);
+            GameEntry.Resource.LoadAsset(Utility.Asset.GetBattleLevelDataAsset(xmlName),
                 new LoadAssetCallbacks(
                     (assetName, asset, duration, userData) =>
                     {
@@ -162,10 +162,10 @@ namespace Game
                         // The parsed level data replaces the shared levelDatas wholesale.
                         BattleFramework.GameBattleResource.BattleResource.levelDatas =
                             xml.ReadLevelXmlDatas((TextAsset) asset);
-                        m_LoadedFlag[string.Format("level.{0}", fontName)] = true;
+                        m_LoadedFlag[string.Format("level.{0}", xmlName)] = true;
                     }, (assetName, status, errorMessage, userData) =>
                     {
-                        Log.Error("Can not load font '{0}' from '{1}' with error message '{2}'.", fontName, assetName,
+                        Log.Error("Can not load font '{0}' from '{1}' with error message '{2}'.", xmlName, assetName,
                             errorMessage);
                     }));
         }
