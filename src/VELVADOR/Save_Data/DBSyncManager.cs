@@ -267,7 +267,7 @@ namespace VELVADOR.Save_Data
         /// Stays WaitingForResponse until a command's callback runs. UpdateAction reads it right
         /// after the call.
         /// </summary>
-        private ReturnCode _returnCode = 0;
+        private ReturnCode _returnCode = ReturnCode.WaitingForResponse;
         private string _returnResponse = string.Empty;
         private ErrorStatus _errorStatus = new ErrorStatus();
         
