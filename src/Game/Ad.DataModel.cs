@@ -163,7 +163,7 @@ namespace Game
             /// </summary>
             public void AddRewardPlayCount()
             {
-                string b = string.Format(ToDaySaveConstString, RealDayTime());
+                string todayCountKey = string.Format(ToDaySaveConstString, RealDayTime());
 
                 ResetRewardVideoTime(_type);
             }
