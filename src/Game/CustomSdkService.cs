@@ -192,9 +192,7 @@ namespace Game
 
         private string CreateUserId()
         {
-            string userID = SystemInfo.deviceUniqueIdentifier;
-
-            return userID;
+            return SystemInfo.deviceUniqueIdentifier;
         }
 
         /// <summary>
