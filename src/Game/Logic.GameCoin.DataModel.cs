@@ -16,8 +16,7 @@ namespace Game
                 // value.
                 GameSaveData.Instance.SaveCoin(coin);
 
-                GameEventArgs args = new GameStarChangeEventArgs();
-                GameEntry.Event.Fire(null, args);
+                GameEntry.Event.Fire(null, new GameStarChangeEventArgs());
             }
 
             public static int Coin
