@@ -674,11 +674,10 @@ namespace VELVADOR.Save_Data
                 items[i.ToString()] = listServerActions[i];
             }
             
-            SequenceServerAction sequenceAction = new SequenceServerAction
+            return new SequenceServerAction
             {
                 Items = items
             };
-            return sequenceAction;
         }
         
         private static ISyncCommand CreateServerAction(SyncCommandType serverActionType, Dictionary<string, SyncDataObject> patch)
