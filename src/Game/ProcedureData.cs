@@ -28,16 +28,15 @@ namespace Game
         {
             // The saved language index is used directly on languageStr. An index outside that
             // array throws here.
-            int setNum = Logic.Setting.Lanugage;
-            I2.Loc.LocalizationManager.CurrentLanguage = SettingConst.languageStr[setNum];
+            I2.Loc.LocalizationManager.CurrentLanguage = SettingConst.languageStr[Logic.Setting.Language];
         }
 
         private void InitSoundSettings()
         {
             // Battle and UI sounds share the sound switch. Music has its own switch.
-            GameEntry.Sound.Mute("Battle", Logic.Setting.IsSound);
-            GameEntry.Sound.Mute("UISound", Logic.Setting.IsSound);
-            GameEntry.Sound.Mute("Music", Logic.Setting.IsMusic);
+            GameEntry.Sound.Mute(GameConst.Sound_Battle, Logic.Setting.IsSound);
+            GameEntry.Sound.Mute(GameConst.Sound_Sound, Logic.Setting.IsSound);
+            GameEntry.Sound.Mute(GameConst.Sound_Music, Logic.Setting.IsMusic);
         }
     }
 }

@@ -267,7 +267,7 @@ namespace VELVADOR.Save_Data
         /// Stays WaitingForResponse until a command's callback runs. UpdateAction reads it right
         /// after the call.
         /// </summary>
-        private ReturnCode _returnCode = 0;
+        private ReturnCode _returnCode = ReturnCode.WaitingForResponse;
         private string _returnResponse = string.Empty;
         private ErrorStatus _errorStatus = new ErrorStatus();
         
@@ -674,11 +674,10 @@ namespace VELVADOR.Save_Data
                 items[i.ToString()] = listServerActions[i];
             }
             
-            SequenceServerAction sequenceAction = new SequenceServerAction
+            return new SequenceServerAction
             {
                 Items = items
             };
-            return sequenceAction;
         }
         
         private static ISyncCommand CreateServerAction(SyncCommandType serverActionType, Dictionary<string, SyncDataObject> patch)
